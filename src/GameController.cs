@@ -614,21 +614,21 @@ public class GameController : SingletonMonoBehaviour<GameController>
 		}
 
 		// チュートリアル表示
-		if((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 1) == 0 && SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NONE)
+		if((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 1) == 0 && SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NON)
 		{
 			SingletonMonoBehaviour<DialogController>.Instance.SetActiveDialog("main", "Tutorial", DialogController.DIALOGSTATE.STATE_TUTORIAL);
 			SingletonMonoBehaviour<TutorialDialog>.Instance.SetTutoNum(0);
 			SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage |= 1;
 			SingletonMonoBehaviour<GameData>.Instance.Save(true);
 		}
-		if((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 2) == 0 && SingletonMonoBehaviour<GameData>.Instance.save_data.Collection.GetAllNum() > 0 && SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NONE)
+		if((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 2) == 0 && SingletonMonoBehaviour<GameData>.Instance.save_data.Collection.GetAllNum() > 0 && SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NON)
 		{
 			SingletonMonoBehaviour<DialogController>.Instance.SetActiveDialog("main", "Tutorial", DialogController.DIALOGSTATE.STATE_TUTORIAL);
 			SingletonMonoBehaviour<TutorialDialog>.Instance.SetTutoNum(1);
 			SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage |= 2;
 			SingletonMonoBehaviour<GameData>.Instance.Save(true);
 		}
-		if((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 16) == 0 && ExcavationObject[0] != null && ExcavationObject[1] != null && SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NONE)
+		if((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 16) == 0 && ExcavationObject[0] != null && ExcavationObject[1] != null && SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NON)
 		{
 			SingletonMonoBehaviour<DialogController>.Instance.SetActiveDialog("main", "Tutorial", DialogController.DIALOGSTATE.STATE_TUTORIAL);
 			SingletonMonoBehaviour<TutorialDialog>.Instance.SetTutoNum(4);
