@@ -43,6 +43,7 @@ namespace UnityEngine
 			Time.deltaTime = 0; Time.time = 0;
 			Input.mouseDown = false;
 			PlayerPrefs.Reload();
+			AndroidJavaObject.Clear();
 		}
 
 		public static void RegisterScene( string name, Action build ) { scenes[name] = build; }
