@@ -152,6 +152,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			glassBall.startPos = save_ball.StartPosition;
 			glassBall.ArrivalTimeTotal = save_ball.ArrivalTimeTotal;
 			glassBall.ArrivalTimeProgress = save_ball.ArrivalTimeProgress;
+			glassBall.loaded = true;
 
 			Debug.Log("save:" + glassBall.mode +","+glassBall.startPos.ToString ()+","+glassBall.ArrivalTimeTotal.ToString ()+","+glassBall.ArrivalTimeProgress.ToString ());
 

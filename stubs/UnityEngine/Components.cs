@@ -89,7 +89,7 @@ namespace UnityEngine
 	public abstract class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger = true;
+		public bool isTrigger;
 		public Vector3 Center { get { return transform.TransformPoint( offset ); } }
 		public abstract bool OverlapPoint( Vector2 p );
 		/// <summary>Half extents of the world bounds (a circle as its square), used against boxes.</summary>

@@ -394,14 +394,17 @@ namespace UnityEngine
 					foreach( Component c in go.components ) if( c is Collider2D && ( (Collider2D)c ).enabled ) list.Add( (Collider2D)c );
 			return list;
 		}
-		/// <summary>Sends OnTriggerEnter2D to both objects on the frame two active colliders begin to overlap.</summary>
+		/// <summary>Sends OnTriggerEnter2D to both objects on the frame two active colliders, one of them a trigger,
+		/// begin to overlap; layer pairs that the project ignores never meet.</summary>
 		static void Triggers()
 		{
 			List<Collider2D> cols = Colliders();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for( int i = 0; i < cols.Count; i++ )
 				for( int j = i + 1; j < cols.Count; j++ )
-					if( cols[i].gameObject != cols[j].gameObject && cols[i].Overlaps( cols[j] ) ) now.Add( ( cols[i], cols[j] ) );
+					if( cols[i].gameObject != cols[j].gameObject && ( cols[i].isTrigger || cols[j].isTrigger )
+						&& !Physics2D.GetIgnoreLayerCollision( cols[i].gameObject.layer, cols[j].gameObject.layer ) && cols[i].Overlaps( cols[j] ) )
+						now.Add( ( cols[i], cols[j] ) );
 			foreach( var pair in now )
 				if( !touching.Contains( pair ) )
 				{

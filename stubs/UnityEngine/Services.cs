@@ -176,6 +176,14 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
+		static readonly HashSet<int> ignored = new HashSet<int>();
+		/// <summary>The project's layer collision matrix: pairs of layers whose colliders never meet.</summary>
+		public static void IgnoreLayerCollision( int layer1, int layer2, bool ignore = true )
+		{
+			int key = Math.Min( layer1, layer2 ) * 32 + Math.Max( layer1, layer2 );
+			if( ignore ) ignored.Add( key ); else ignored.Remove( key );
+		}
+		public static bool GetIgnoreLayerCollision( int layer1, int layer2 ) { return ignored.Contains( Math.Min( layer1, layer2 ) * 32 + Math.Max( layer1, layer2 ) ); }
 		public static Collider2D OverlapPoint( Vector2 point, int layerMask )
 		{
 			foreach( Collider2D c in Engine.Colliders() )
