@@ -4,6 +4,9 @@ using System;
 using System.IO;
 using Example;
 using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
 
 public abstract class World : IDisposable
 {
