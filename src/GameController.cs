@@ -142,6 +142,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			//ゲーム終了からの時間を求める			
 			System.TimeSpan ts = timeoffline - SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.savetime;
 			Debug.Log ("TimeInterval:" + ts.Minutes);
+			System.TimeSpan tsAll = ts;		// オフライン時間の合計
 			//砂時計分を引く時間を0と仮定するための、差分を求める(仮)
 			System.TimeSpan ImageExcavationTimeSpan = new System.TimeSpan(0);
 
@@ -191,10 +192,9 @@ public class GameController : SingletonMonoBehaviour<GameController>
 				}else{
 					// 砂移動分を加味する（この内部では砂時計が次に移動するように設定される）
 					glassBall.ArrivalTimeProgress += (float)ts.TotalSeconds;
-					// Overflow past the fill point. With the glass 150 s short and ts at 400 s,
-					// progress goes 150 s past the total, so 150 s is taken away from ts and 150 s
-					// is added to the image span.
-					ComTime = System.TimeSpan.FromSeconds(glassBall.ArrivalTimeProgress - glassBall.ArrivalTimeTotal);
+					// The glass fills after ComTime. With the glass 150 s short and ts at 400 s,
+					// 150 s is taken away from ts, which keeps the 250 s overflow, and 150 s is
+					// added to the image span.
 					ts = ts - ComTime;
 					ImageExcavationTimeSpan += ComTime;
 					bFirstFlag = true;
@@ -333,15 +333,15 @@ public class GameController : SingletonMonoBehaviour<GameController>
 							continue;
 						}else{
 							// ゲーム内補正値
-							float pushSeconds = ((float)ts.TotalSeconds - (float)ImageExcavationTimeSpan.TotalSeconds) * SingletonMonoBehaviour<ExecData>.Instance.ChokeTimeRateConv(1.0f);
-							if((ex.ArrivalTimeProgress + pushSeconds) >= ex.ArrivalTimeTotal)
+							float pushSeconds = ((float)tsAll.TotalSeconds - (float)ImageExcavationTimeSpan.TotalSeconds) * SingletonMonoBehaviour<ExecData>.Instance.ChokeTimeRateConv(1.0f);
+							if((ex.ArrivalTimeProgress + (float)ImageExcavationTimeSpan.TotalSeconds + pushSeconds) >= ex.ArrivalTimeTotal)
 							{
 								ex.SetArrival();
 								continue;
 							}else{
 								// 時間阻害中の場合のみ減らす処理を入れないと、元から出現していた物が進んでしまうので不具合になる。
 								// SetArrival()の中にメモリー保存を入れているので、進んだ内容は保存されてしまう
-								ex.ArrivalTimeProgress += pushSeconds;
+								ex.ArrivalTimeProgress += (float)ImageExcavationTimeSpan.TotalSeconds + pushSeconds;
 							}
 						}
 					}
@@ -366,7 +366,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			// ボーナス砂の時間計算
 			BonusScoopReplaceTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemDdata.BonusScoopTime;
 			// Offline time is added to the bonus-sand timer.
-			BonusScoopReplaceTime = BonusScoopReplaceTime + (float)ts.TotalSeconds;
+			BonusScoopReplaceTime = BonusScoopReplaceTime + (float)tsAll.TotalSeconds;
 			// If the timer is within sand_speed_max (10 s) of the recast time, it is moved back to
 			// 5–15 s before recast. This way the bonus spawns soon after launch, but not right on
 			// the first frame.
