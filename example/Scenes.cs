@@ -20,6 +20,8 @@ namespace Example
 			Engine.RegisterScene( "GameMain", BuildGameMain );
 			Engine.RegisterAssetType( "SE/", typeof( AudioClip ) );
 			Engine.RegisterAssetType( "BGM/", typeof( AudioClip ) );
+			// Script execution order: GameController runs after the relics and the ball, so it sees a tap they took.
+			Engine.SetExecutionOrder( typeof( GameController ), 100 );
 			// The project's layer collision matrix: a relic's finder circle meets only the sand hole (Default layer).
 			int finder = LayerMask.NameToLayer( "ExcavationObj" );
 			foreach( string other in new[] { "SandTouch", "GlassBall", "ExcavationObj", "ExcavationTouch" } )
@@ -122,6 +124,7 @@ namespace Example
 			// Last, so every other script has started (sprites loaded, ball placed) before GameController.Start
 			// restores the saved game and sets the gauge buttons.
 			GameController gc = Make( "GameController" ).AddComponent<GameController>();
+			gc.OtherBGM_Percent = 30f;
 			gc.LocalNotification_GlassBall = "ガラス玉が穴をふさいでいます";
 			gc.LocalNotification_Normal = "拾い物が流れてきました";
 			gc.LocalNotification_Rarity = "めずらしい拾い物が流れてきました";
@@ -133,7 +136,8 @@ namespace Example
 			DialogController dc = root.AddComponent<DialogController>();
 			dc.FadeTimeList = new[] {
 				new DialogController.FADETIME( "main", "Other", 0.25f, 0.25f ), new DialogController.FADETIME( "Other", "main", 0.25f, 0.25f ),
-				new DialogController.FADETIME( "main", "Item", 0.25f, 0.25f ), new DialogController.FADETIME( "Item", "main", 0.25f, 0.25f ) };
+				new DialogController.FADETIME( "main", "Item", 0.25f, 0.25f ), new DialogController.FADETIME( "Item", "main", 0.25f, 0.25f ),
+				new DialogController.FADETIME( "Other", "Item", 0.25f, 0.25f ), new DialogController.FADETIME( "Item", "Other", 0.25f, 0.25f ) };
 			dc.OtherBGM_Percent = 30f;
 
 			// "ExcavationDialog": the excavation note of one relic.

@@ -132,7 +132,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			// The fade value can overshoot or go negative; AudioSource.volume accepts only 0..1.
 			play_se_loop.volume = Mathf.Clamp01( play_se_loop_vol.GetNowValue() * 1f );
 			// ミュート状態管理
-			play_se_loop.mute = GameData.Instance.save_data.Option.GetSeState();
+			play_se_loop.mute = !GameData.Instance.save_data.Option.GetSeState();
 		}
 
 		// BGMのフェード動作

@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -20,6 +21,7 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<bool> pauseQueue = new List<bool>();
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static int deferDepth;        // > 0 while a scene is built: messages wait until it is done
 		static int prefabDepth;       // > 0 while a prefab is built: its objects stay out of the scene
@@ -36,7 +38,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach( GameObject go in scene.ToArray() ) Kill( go );
-			scene.Clear(); scenes.Clear(); prefabBuilders.Clear(); assets.Clear(); assetTypes.Clear();
+			scene.Clear(); scenes.Clear(); prefabBuilders.Clear(); executionOrder.Clear(); assets.Clear(); assetTypes.Clear();
 			coroutines.Clear(); destroyQueue.Clear(); pauseQueue.Clear(); touching.Clear(); Errors.Clear();
 			deferDepth = prefabDepth = 0; pendingScene = null; pendingTap = null; SceneName = null;
 			QuitCalled = false; Reachable = true; FrameCount = 0;
@@ -47,6 +49,8 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene( string name, Action build ) { scenes[name] = build; }
+		/// <summary>The project's script execution order: Start and Update of a script with a higher number run after the others (default 0).</summary>
+		public static void SetExecutionOrder( Type script, int order ) { executionOrder[script] = order; }
 		public static void RegisterPrefab( string path, Func<GameObject> build ) { prefabBuilders[path] = build; }
 		/// <summary>Untyped Resources.Load of an unregistered path under this folder gives a placeholder of this type (the asset's file type in a real project).</summary>
 		public static void RegisterAssetType( string folder, Type type ) { assetTypes[folder] = type; }
@@ -130,7 +134,8 @@ namespace UnityEngine
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach( GameObject go in scene.ToArray() )
 				foreach( Component c in go.components ) if( c is MonoBehaviour ) list.Add( (MonoBehaviour)c );
-			return list;
+			int order;
+			return list.OrderBy( mb => executionOrder.TryGetValue( mb.GetType(), out order ) ? order : 0 ).ToList();
 		}
 		static bool Live( MonoBehaviour mb )
 		{
