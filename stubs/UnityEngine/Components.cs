@@ -43,7 +43,6 @@ namespace UnityEngine
 		public Texture2D() : this( 1, 1, TextureFormat.ARGB32, false, false ) { }
 		public Texture2D( int width, int height, TextureFormat format, bool mipmap, bool linear ) { this.width = width; pixels = new Color[width * height]; }
 		public void SetPixel( int x, int y, Color color ) { pixels[y * width + x] = color; }
-		public Color GetPixel( int x, int y ) { return pixels[y * width + x]; }
 		public void Apply() { }
 	}
 	public class Sprite : Object { }
@@ -58,8 +57,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material[] materials = { new Material { name = "Default" } };
-		public Material material { get { return materials[0]; } }
-		public bool enabled = true;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer
@@ -72,7 +69,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool mute, loop, playOnAwake;
+		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		public void Play()
 		{

@@ -186,11 +186,9 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		public Coroutine StartCoroutine( IEnumerator routine ) { return Engine.StartCoroutine( this, routine ); }
-		public void StopAllCoroutines() { Engine.StopCoroutines( this ); }
-		public static void print( object message ) { Debug.Log( message ); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -211,7 +209,6 @@ namespace UnityEngine
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild( int i ) { return children[i]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void SetParent( Transform p ) { SetParent( p, true ); }
 		public void SetParent( Transform p, bool worldPositionStays )
@@ -241,7 +238,6 @@ namespace UnityEngine
 			set { localAngle = value.z - ( parentT == null ? 0 : parentT.WorldAngle ); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { localAngle = value.z - ( parentT == null ? 0 : parentT.WorldAngle ); } }
-		public Vector3 localEulerAngles { get { return Quaternion.Euler( 0, 0, localAngle ).eulerAngles; } set { localAngle = value.z; } }
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale( parentT.lossyScale, localScale ); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
@@ -270,7 +266,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find( string name ) { return FindChild( name ); }
 
 		/// <summary>This object and everything under it, parents first.</summary>
 		internal List<GameObject> Tree()
@@ -284,6 +279,5 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
 	}
 }

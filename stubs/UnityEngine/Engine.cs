@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static string SceneName { get; private set; }
 		public static bool QuitCalled { get; internal set; }
 		public static bool Reachable = true;
-		public static int FrameCount { get; private set; }
 
 		public static void Reset()
 		{
@@ -41,7 +40,7 @@ namespace UnityEngine
 			scene.Clear(); scenes.Clear(); prefabBuilders.Clear(); executionOrder.Clear(); assets.Clear(); assetTypes.Clear();
 			coroutines.Clear(); destroyQueue.Clear(); pauseQueue.Clear(); touching.Clear(); Errors.Clear();
 			deferDepth = prefabDepth = 0; pendingScene = null; pendingTap = null; SceneName = null;
-			QuitCalled = false; Reachable = true; FrameCount = 0;
+			QuitCalled = false; Reachable = true;
 			Time.deltaTime = 0; Time.time = 0;
 			Input.mouseDown = false;
 			PlayerPrefs.Reload();
@@ -107,7 +106,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame of deltaTime seconds.</summary>
 		public static void Step( float deltaTime )
 		{
-			FrameCount++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Input.mouseDown = pendingTap.HasValue;

@@ -20,12 +20,10 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3( float x, float y, float z ) { this.x = x; this.y = y; this.z = z; }
-		public Vector3( float x, float y ) { this.x = x; this.y = y; this.z = 0; }
 		public static Vector3 zero { get { return new Vector3( 0, 0, 0 ); } }
 		public static Vector3 one { get { return new Vector3( 1, 1, 1 ); } }
 		public static Vector3 up { get { return new Vector3( 0, 1, 0 ); } }
 		public float magnitude { get { return (float)Math.Sqrt( x * x + y * y + z * z ); } }
-		public Vector3 normalized { get { Vector3 v = this; v.Normalize(); return v; } }
 		public void Normalize()
 		{
 			float m = magnitude;
@@ -36,12 +34,7 @@ namespace UnityEngine
 		public static Vector3 Scale( Vector3 a, Vector3 b ) { return new Vector3( a.x * b.x, a.y * b.y, a.z * b.z ); }
 		public static Vector3 operator +( Vector3 a, Vector3 b ) { return new Vector3( a.x + b.x, a.y + b.y, a.z + b.z ); }
 		public static Vector3 operator -( Vector3 a, Vector3 b ) { return new Vector3( a.x - b.x, a.y - b.y, a.z - b.z ); }
-		public static Vector3 operator -( Vector3 a ) { return new Vector3( -a.x, -a.y, -a.z ); }
 		public static Vector3 operator *( Vector3 a, float d ) { return new Vector3( a.x * d, a.y * d, a.z * d ); }
-		public static Vector3 operator *( float d, Vector3 a ) { return a * d; }
-		public static Vector3 operator /( Vector3 a, float d ) { return new Vector3( a.x / d, a.y / d, a.z / d ); }
-		public static bool operator ==( Vector3 a, Vector3 b ) { return ( a - b ).magnitude < 1e-5f; }
-		public static bool operator !=( Vector3 a, Vector3 b ) { return !( a == b ); }
 		public override bool Equals( object o ) { return o is Vector3 && ( (Vector3)o ).x == x && ( (Vector3)o ).y == y && ( (Vector3)o ).z == z; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public override string ToString() { return string.Format( System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z ); }
@@ -59,14 +52,12 @@ namespace UnityEngine
 			double r = q.z * Math.PI / 180.0, c = Math.Cos( r ), s = Math.Sin( r );
 			return new Vector3( (float)( v.x * c - v.y * s ), (float)( v.x * s + v.y * c ), v.z );
 		}
-		public static Quaternion operator *( Quaternion a, Quaternion b ) { return Euler( 0, 0, a.z + b.z ); }
 	}
 
 	public struct Color
 	{
 		public float r, g, b, a;
 		public Color( float r, float g, float b, float a ) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color( float r, float g, float b ) : this( r, g, b, 1f ) { }
 		public static Color black { get { return new Color( 0, 0, 0, 1 ); } }
 		public static Color white { get { return new Color( 1, 1, 1, 1 ); } }
 		public static Color operator +( Color x, Color y ) { return new Color( x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a ); }
@@ -89,9 +80,6 @@ namespace UnityEngine
 		public static float Cos( float f ) { return (float)Math.Cos( f ); }
 		public static float Acos( float f ) { return (float)Math.Acos( f ); }
 		public static float Sqrt( float f ) { return (float)Math.Sqrt( f ); }
-		public static float Abs( float f ) { return Math.Abs( f ); }
-		public static float Max( float a, float b ) { return Math.Max( a, b ); }
-		public static float Min( float a, float b ) { return Math.Min( a, b ); }
 		public static float Clamp01( float v ) { return v < 0 ? 0 : v > 1 ? 1 : v; }
 		public static float Repeat( float t, float length ) { return t - (float)Math.Floor( t / length ) * length; }
 	}
@@ -100,7 +88,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		internal static System.Random rng = new System.Random();
-		public static void InitState( int seed ) { rng = new System.Random( seed ); }
 		public static float Range( float min, float max ) { return min + (float)rng.NextDouble() * ( max - min ); }
 		public static int Range( int min, int max ) { return max <= min ? min : rng.Next( min, max ); }
 	}

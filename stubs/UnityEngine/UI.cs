@@ -23,7 +23,6 @@ namespace UnityEngine.Events
 				catch( TargetInvocationException e ) { Engine.Errors.Add( e.InnerException ); Console.WriteLine( "Exception: " + e.InnerException ); }
 			}
 		}
-		public void RemoveAllListeners() { calls.Clear(); }
 		internal UnityEventBase CloneFor( Func<object, object> remap )
 		{
 			UnityEventBase copy = (UnityEventBase)MemberwiseClone();
