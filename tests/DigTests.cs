@@ -34,9 +34,6 @@ public class DigTests : World
 	static ExcavationObj Relic() { return Get<ExcavationObj>( "ExcavationPrefab(Clone)" ); }
 	static int Count( string name ) { return Host.Objects( true ).Count( g => g.name == name ); }
 	static float Dist( Component c ) { return c.transform.position.magnitude; }	// the sand hole is at the origin
-	static string Txt( string name ) { return Get<Text>( name ).text; }
-	static bool Shown( string name ) { return GameObject.Find( name ) != null; }
-	static string Sprite( string name ) { return GameObject.Find( name ).GetComponent<Image>().sprite.name; }
 	static string Say( Action a )
 	{
 		TextWriter was = Console.Out;

@@ -7,14 +7,6 @@ using Xunit;
 
 public class MenuTests : World
 {
-	/// <summary>A new game in the main scene with the first tutorial read.</summary>
-	void Main()
-	{
-		NewGame();
-		Run( "wait 3", "click TutorialButton", "click TutorialButton" );
-	}
-	static string Text( string name ) { return Get<Text>( name ).text; }
-	static bool On( string name ) { return GameObject.Find( name ) != null; }
 	/// <summary>One ledger entry as GameData writes it to the cloud store.</summary>
 	static string Entry( int daysAgo, int credit ) { return DateTime.Now.AddDays( -daysAgo ).ToBinary() + "@" + credit + ","; }
 	static string Ledger() { return One<AcccessAppCCloud>().Load( "HistoryData" ); }
@@ -29,114 +21,114 @@ public class MenuTests : World
 	[Fact]
 	public void Job08_ItemDialogBuysAndUsesGodSilverAndGoldScoops()
 	{
-		Main();
+		MainReady();
 		One<GameData>().AddCredit( 100 );
 		Run( "click MenuItemButton", "wait 1", "click TutorialButton", "click TutorialButton" );
-		Assert.Equal( "120", Text( "ItemVreditText" ) );		// the first visit's tutorial gives 20
+		Assert.Equal( "120", Txt( "ItemVreditText" ) );		// the first visit's tutorial gives 20
 		Run( "click GodScoopButton" );
-		Assert.Equal( "神のスコップ", Text( "ConfName" ) );
-		Assert.Equal( "100", Text( "ConfButtonOKText" ) );
+		Assert.Equal( "神のスコップ", Txt( "ConfName" ) );
+		Assert.Equal( "100", Txt( "ConfButtonOKText" ) );
 		string o = Run( "click ConfButtonOK", "wait 2" );
 		Assert.Contains( "[sound] se SE10", o );
 		Assert.Contains( "[sound] se SE12", o );				// the drifting relic arrives at once
 		Assert.DoesNotContain( "YOUR_FULLSCREEN_SPOT_ID", o );	// no full-screen ad over the item effect
-		Assert.True( On( "effect_discover_01(Clone)" ) );
-		Assert.False( On( "Item" ) );
-		Assert.Equal( "20", Text( "CreditText" ) );
+		Assert.True( Shown( "effect_discover_01(Clone)" ) );
+		Assert.False( Shown( "Item" ) );
+		Assert.Equal( "20", Txt( "CreditText" ) );
 
 		Run( "click MenuItemButton", "wait 1", "click SilverScoopButton", "click ConfButtonOK", "wait 1" );
-		Assert.False( On( "Item" ) );
-		Assert.Equal( "17", Text( "CreditText" ) );
-		Assert.Equal( " 2:00", Text( "TimeText" ) );
+		Assert.False( Shown( "Item" ) );
+		Assert.Equal( "17", Txt( "CreditText" ) );
+		Assert.Equal( " 2:00", Txt( "TimeText" ) );
 		Assert.Contains( "[sound] se SE11", Run( "click MenuItemButton" ) );	// no second item while one runs
-		Assert.False( On( "Item" ) );
+		Assert.False( Shown( "Item" ) );
 		Run( "wait 122" );										// 2:00 counted after the 1.5 s use effect
-		Assert.False( On( "ItemUsePanel" ) );
+		Assert.False( Shown( "ItemUsePanel" ) );
 
 		Run( "click MenuItemButton", "wait 1", "click GoldScoopButton", "click ConfButtonOK", "wait 1" );
-		Assert.Equal( "11", Text( "CreditText" ) );
-		Assert.Equal( " 5:00", Text( "TimeText" ) );
+		Assert.Equal( "11", Txt( "CreditText" ) );
+		Assert.Equal( " 5:00", Txt( "TimeText" ) );
 		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
 	public void Job09_CreditsExpireAddSpendShowOnPlateAndKeepInCloud()
 	{
-		Main();
+		MainReady();
 		One<AcccessAppCCloud>().Save( "HistoryData", Entry( 200, 70 ) + Entry( 10, 30 ) );
 		Restart();
-		Assert.Equal( "30", Text( "CreditText" ) );			// the 200-day-old 70 has expired
+		Assert.Equal( "30", Txt( "CreditText" ) );			// the 200-day-old 70 has expired
 		Run( "click MenuItemButton", "wait 1", "click TutorialButton", "click TutorialButton" );
-		Assert.Equal( "50", Text( "CreditText" ) );
+		Assert.Equal( "50", Txt( "CreditText" ) );
 		Run( "click SilverScoopButton", "click ConfButtonOK", "wait 1" );
-		Assert.Equal( "47", Text( "CreditText" ) );
+		Assert.Equal( "47", Txt( "CreditText" ) );
 		Restart();
-		Assert.Equal( "47", Text( "CreditText" ) );
+		Assert.Equal( "47", Txt( "CreditText" ) );
 		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
 	public void Job10_ShopOpensPurchaseViewWithoutQuittingAndSyncsCreditOnReturn()
 	{
-		Main();
+		MainReady();
 		string o = Run( "click ShopButton", "wait 1" );
 		Assert.Contains( "[sound] se SE17", o );
 		Assert.Contains( "[store] purchase view opened", o );
 		Assert.False( Engine.QuitCalled );
-		Assert.Equal( "0", Text( "CreditText" ) );
+		Assert.Equal( "0", Txt( "CreditText" ) );
 		new GameObject( "Store" ).AddComponent<Store>();
 		Run( "click ShopButton", "wait 1" );
-		Assert.Equal( "25", Text( "CreditText" ) );
+		Assert.Equal( "25", Txt( "CreditText" ) );
 		Run( "pause" );
 		Assert.True( Engine.QuitCalled );						// an ordinary pause quits again
 		new AppCCloud().Purchase.SetItemCount( "BLUESTONE_CATEGORY", 40 );
 		Restart();
-		Assert.Equal( "40", Text( "CreditText" ) );			// credit bought while away is taken at start
+		Assert.Equal( "40", Txt( "CreditText" ) );			// credit bought while away is taken at start
 		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
 	public void Job11_OtherDialogOpensEachPageAndComesBack()
 	{
-		Main();
+		MainReady();
 		Run( "click MenuOtherButton", "wait 1" );
 		Assert.Contains( "[sound] se SE01", Run( "click OtherCollectionButton", "wait 1" ) );
-		Assert.Equal( "0/50", Text( "CollectionNumText" ) );
+		Assert.Equal( "0/50", Txt( "CollectionNumText" ) );
 		Run( "click MenuOtherButton" );
 		Assert.Contains( "[sound] se SE17", Run( "click OtherLawButton" ) );
-		Assert.True( On( "LowURLButton" ) );
+		Assert.True( Shown( "LowURLButton" ) );
 		Run( "click LowButton" );
-		Assert.False( On( "Low" ) );
+		Assert.False( Shown( "Low" ) );
 		Assert.Contains( "[app] open URL https://play.google.com/store/apps/details?id=com.example.sandtown", Run( "click OtherEvaluateButton" ) );
 		Run( "click OtherTutorialButton" );
-		Assert.True( On( "Tuto000" ) );
+		Assert.True( Shown( "Tuto000" ) );
 		Run( "click TutorialButton", "click TutorialButton" );	// pages 0 and 1; the rest are locked
-		Assert.False( On( "TutorialCanvas" ) );
+		Assert.False( Shown( "TutorialCanvas" ) );
 		Run( "click OtherNameChangeButton", "type NameChangeInputField Oasis", "click NameChangeOKButton", "wait 1" );
-		Assert.False( On( "NameChangeCanvas" ) );
-		Assert.Equal( "砂町Oasis", Text( "CityNameText" ) );
+		Assert.False( Shown( "NameChangeCanvas" ) );
+		Assert.Equal( "砂町Oasis", Txt( "CityNameText" ) );
 		Run( "click OtherCreditButton" );
-		Assert.True( On( "CreditButton" ) );
+		Assert.True( Shown( "CreditButton" ) );
 		Run( "click CreditButton" );
-		Assert.False( On( "Credit" ) );
-		Assert.True( On( "OtherCollectionButton" ) );
+		Assert.False( Shown( "Credit" ) );
+		Assert.True( Shown( "OtherCollectionButton" ) );
 		Run( "click MenuMainButton", "wait 1" );
-		Assert.False( On( "Other" ) );
+		Assert.False( Shown( "Other" ) );
 		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
 	public void Job18_BottomMenuSwitchesDialogsAndOpensAdWall()
 	{
-		Main();
+		MainReady();
 		Assert.Contains( "[sound] se SE11", Run( "click MenuMainButton" ) );	// nothing to close
 		Run( "click MenuOtherButton", "wait 1", "click OtherCollectionButton", "click MenuOtherButton" );
-		Assert.True( On( "OtherLawButton" ) );
-		Assert.False( On( "Collection" ) );
+		Assert.True( Shown( "OtherLawButton" ) );
+		Assert.False( Shown( "Collection" ) );
 		Run( "click MenuMainButton", "wait 1", "click MenuItemButton", "wait 1", "click TutorialButton", "click TutorialButton" );
-		Assert.True( On( "GodScoopButton" ) );
+		Assert.True( Shown( "GodScoopButton" ) );
 		Run( "click MenuMainButton", "wait 1" );
-		Assert.False( On( "Item" ) );
+		Assert.False( Shown( "Item" ) );
 		string o = Run( "click MenuRecommendButton" );
 		Assert.Contains( "[sound] se SE01", o );
 		Assert.Contains( "[ads] full-screen ad shown and closed: YOUR_FULLSCREEN_WALL_SPOT_ID", o );
@@ -167,7 +159,7 @@ public class MenuTests : World
 	[Fact]
 	public void Job22_SnsButtonSharesTextWithScreenshotOncePerPost()
 	{
-		Main();
+		MainReady();
 		string o = Run( "click SnsButton", "click SnsButton", "wait 2" );
 		Assert.Contains( "[sound] se SE01", o );
 		Assert.Contains( "[sound] se SE11", o );				// a second press while posting is refused
@@ -181,7 +173,7 @@ public class MenuTests : World
 	[Fact]
 	public void CreditLedgerMergesSameDaySpendsOldestFirstDropsExpiredAndEmpty()
 	{
-		Main();
+		MainReady();
 		GameData gd = One<GameData>();
 		Assert.Equal( 0, gd.GetCredit() );						// empty store
 		Assert.False( gd.SubCredit( 1 ) );
@@ -189,7 +181,7 @@ public class MenuTests : World
 		string recent = Entry( 2, 50 );
 		One<AcccessAppCCloud>().Save( "HistoryData", Entry( 181, 70 ) + Entry( 179, 30 ) + Entry( 5, 0 ) + recent );
 		Assert.Equal( 80, gd.GetCredit() );
-		Assert.Equal( "80", Text( "CreditText" ) );
+		Assert.Equal( "80", Txt( "CreditText" ) );
 		Assert.True( gd.SubCredit( 40 ) );						// 30 from the oldest live entry, 10 from the next
 		Assert.Equal( recent.Replace( "@50,", "@40," ), Ledger() );
 		gd.AddCredit( 5 );										// another day: a new entry
@@ -197,53 +189,53 @@ public class MenuTests : World
 		string[] entries = Ledger().Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries );
 		Assert.Equal( new[] { "40", "12" }, entries.Select( e => e.Split( '@' )[1] ).ToArray() );
 		Assert.Equal( DateTime.Today, DateTime.FromBinary( long.Parse( entries[1].Split( '@' )[0] ) ).Date );
-		Assert.Equal( "52", Text( "CreditText" ) );
+		Assert.Equal( "52", Txt( "CreditText" ) );
 		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
 	public void ItemTimerPanelShowsMinutesAndSecondsCappedAt9959()
 	{
-		Main();
+		MainReady();
 		PlayerPrefs.SetInt( "ItemData:ScoopKind", 0 );
 		PlayerPrefs.SetFloat( "ItemData:ScoopRemainingTime", 128.5f );
 		PlayerPrefs.Save();
 		Restart();
-		Assert.Equal( " 2:08", Text( "TimeText" ) );			// during the opening wipe: not counting yet
+		Assert.Equal( " 2:08", Txt( "TimeText" ) );			// during the opening wipe: not counting yet
 		Run( "wait 3" );
-		Assert.Equal( " 2:05", Text( "TimeText" ) );			// counting: 125.5 s left
+		Assert.Equal( " 2:05", Txt( "TimeText" ) );			// counting: 125.5 s left
 		PlayerPrefs.SetInt( "ItemData:ScoopKind", 2 );
 		PlayerPrefs.SetFloat( "ItemData:ScoopRemainingTime", 7200f );
 		PlayerPrefs.Save();
 		Restart();
-		Assert.Equal( "99:59", Text( "TimeText" ) );
+		Assert.Equal( "99:59", Txt( "TimeText" ) );
 		Run( "wait 3" );
-		Assert.Equal( "99:59", Text( "TimeText" ) );
+		Assert.Equal( "99:59", Txt( "TimeText" ) );
 		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
 	public void DialogSwitchFadesForListedPairsAndSwitchesAtOnceOtherwise()
 	{
-		Main();
+		MainReady();
 		Run( "click MenuOtherButton" );							// main→Other is listed: the wipe covers first
-		Assert.False( On( "Other" ) );
+		Assert.False( Shown( "Other" ) );
 		Assert.Equal( DialogController.DIALOGSTATE.STATE_DLGIN_FADE_OUT, State );
 		Run( "wait 1" );
-		Assert.True( On( "Other" ) );
+		Assert.True( Shown( "Other" ) );
 		Assert.Equal( DialogController.DIALOGSTATE.STATE_OTHER, State );
 		Run( "click OtherCollectionButton" );					// not listed: in the same frame
-		Assert.True( On( "Collection" ) );
-		Assert.False( On( "Other" ) );
+		Assert.True( Shown( "Collection" ) );
+		Assert.False( Shown( "Other" ) );
 		Assert.Equal( DialogController.DIALOGSTATE.STATE_COLLECTION, State );
 		Run( "click MenuOtherButton" );
-		Assert.True( On( "Other" ) );
-		Assert.False( On( "Collection" ) );
+		Assert.True( Shown( "Other" ) );
+		Assert.False( Shown( "Collection" ) );
 		Run( "click MenuMainButton" );							// Other→main is listed: Other stays under the wipe
-		Assert.True( On( "Other" ) );
+		Assert.True( Shown( "Other" ) );
 		Assert.Equal( DialogController.DIALOGSTATE.STATE_DLGOUT_FADE_OUT, State );
 		Run( "wait 1" );
-		Assert.False( On( "Other" ) );
+		Assert.False( Shown( "Other" ) );
 		Assert.Equal( DialogController.DIALOGSTATE.STATE_NON, State );
 		Assert.Empty( Engine.Errors );
 	}
@@ -251,20 +243,20 @@ public class MenuTests : World
 	[Fact]
 	public void BuyingNeedsCreditAtLeastThePriceAndCancelKeepsIt()
 	{
-		Main();
+		MainReady();
 		One<GameData>().AddCredit( 80 );
 		Run( "click MenuItemButton", "wait 1", "click TutorialButton", "click TutorialButton" );
 		Run( "click GodScoopButton" );							// 100 of 100: affordable
-		Assert.True( On( "ConfBG" ) );
+		Assert.True( Shown( "ConfBG" ) );
 		Assert.Contains( "[sound] se SE02", Run( "click ConfButtonCancel" ) );
-		Assert.False( On( "ConfBG" ) );
-		Assert.Equal( "100", Text( "ItemVreditText" ) );
+		Assert.False( Shown( "ConfBG" ) );
+		Assert.Equal( "100", Txt( "ItemVreditText" ) );
 		Run( "click GodScoopButton", "click ConfButtonOK", "wait 2", "click MenuItemButton", "wait 1" );
-		Assert.Equal( "0", Text( "ItemVreditText" ) );
+		Assert.Equal( "0", Txt( "ItemVreditText" ) );
 		Assert.Equal( "item_use_credit_03", Get<Image>( "SilverScoopButton" ).sprite.name );
 		Assert.Contains( "[sound] se SE11", Run( "click SilverScoopButton" ) );
-		Assert.False( On( "ConfBG" ) );
-		Assert.Equal( "0", Text( "CreditText" ) );
+		Assert.False( Shown( "ConfBG" ) );
+		Assert.Equal( "0", Txt( "CreditText" ) );
 		Assert.Empty( Engine.Errors );
 	}
 }

@@ -11,8 +11,7 @@ public class SaveTests : World
 	/// <summary>A new game in the main scene with the first tutorial closed.</summary>
 	void Play( string town = "Test" )
 	{
-		NewGame( town );
-		Run( "wait 2", "click TutorialButton", "click TutorialButton" );
+		MainReady( town );
 		Assert.False( One<GameController>().GetGamePause() );
 	}
 
@@ -36,8 +35,6 @@ public class SaveTests : World
 	}
 
 	static Note Scheduled( int id ) { return AndroidJavaObject.Scheduled.FirstOrDefault( n => n.Id == id ); }
-	static string Sprite( string name ) { return Get<Image>( name ).sprite.name; }
-	static bool Shown( string name ) { return GameObject.Find( name ) != null; }
 
 	[Fact]
 	public void Job16_TimeGaugeMinusWidensTheScaleAndMovesTheDropMarker()

@@ -7,12 +7,6 @@ using Xunit;
 
 public class TitleAndSettingsTests : World
 {
-	/// <summary>A new game with the first tutorial (two pages) read and closed.</summary>
-	string MainReady( string town = "Test" )
-	{
-		return NewGame( town ) + Run( "wait 3", "click TutorialButton", "click TutorialButton" );
-	}
-
 	static string Page()
 	{
 		for( int i = 0; i < 9; i++ ) if( GameObject.Find( "Tuto00" + i ) != null ) return "Tuto00" + i;
@@ -24,7 +18,6 @@ public class TitleAndSettingsTests : World
 		return One<SoundManager>().gameObject.GetComponentsInChildren<AudioSource>().Last();
 	}
 
-	static bool Shown( string name ) { return GameObject.Find( name ) != null; }
 
 	[Fact]
 	public void Job02_TitleStartAsksNewPlayerForTownNameThenEntersMain()

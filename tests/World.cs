@@ -41,6 +41,12 @@ public abstract class World : IDisposable
 		return Run( "wait 6", "wait 2", "click StartButton", "wait 1", "type NameChangeInputField " + town, "click NameChangeOKButton", "wait 3" );
 	}
 
+	/// <summary>A new game in the main scene with the first tutorial (two pages) read and closed.</summary>
+	protected string MainReady( string town = "Test" )
+	{
+		return NewGame( town ) + Run( "wait 3", "click TutorialButton", "click TutorialButton" );
+	}
+
 	/// <summary>The next start of the app on the same saved data (the splash skips to the main scene).</summary>
 	protected string Restart()
 	{
@@ -53,5 +59,8 @@ public abstract class World : IDisposable
 		GameObject go = GameObject.Find( name );
 		return go == null ? null : go.GetComponent<T>();
 	}
+	protected static bool Shown( string name ) { return GameObject.Find( name ) != null; }
+	protected static string Txt( string name ) { return Get<UnityEngine.UI.Text>( name ).text; }
+	protected static string Sprite( string name ) { return Get<UnityEngine.UI.Image>( name ).sprite.name; }
 	protected static T One<T>() where T : MonoBehaviour { return SingletonMonoBehaviour<T>.Instance; }
 }
