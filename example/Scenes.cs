@@ -20,7 +20,8 @@ namespace Example
 			Engine.RegisterScene( "GameMain", BuildGameMain );
 			Engine.RegisterAssetType( "SE/", typeof( AudioClip ) );
 			Engine.RegisterAssetType( "BGM/", typeof( AudioClip ) );
-			// Script execution order: GameController runs after the relics and the ball, so it sees a tap they took.
+			// Script execution order: GameController starts and updates after the other scripts, so its Start finds their
+			// sprites loaded and the ball placed, and its Update sees a tap a relic or the ball took.
 			Engine.SetExecutionOrder( typeof( GameController ), 100 );
 			// The project's layer collision matrix: a relic's finder circle meets only the sand hole (Default layer).
 			int finder = LayerMask.NameToLayer( "ExcavationObj" );
@@ -121,8 +122,6 @@ namespace Example
 
 			NetError();
 			Dialogs();
-			// Last, so every other script has started (sprites loaded, ball placed) before GameController.Start
-			// restores the saved game and sets the gauge buttons.
 			GameController gc = Make( "GameController" ).AddComponent<GameController>();
 			gc.OtherBGM_Percent = 30f;
 			gc.LocalNotification_GlassBall = "ガラス玉が穴をふさいでいます";
