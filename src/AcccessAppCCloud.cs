@@ -105,6 +105,11 @@ public class AcccessAppCCloud : SingletonMonoBehaviour<AcccessAppCCloud>
         appCCloud.Purchase.SetItemCount("BLUESTONE_CATEGORY",creditnum);
     }
 
+    public void SubShopCreditNum(int sub)
+    {
+        appCCloud.Purchase.SetItemCount("BLUESTONE_CATEGORY", System.Math.Max(0, GetShopCreditNum() - sub));
+    }
+
     public int GetShopCreditNum()
     {
         // Uses the same category key that SetShopCreditNum writes.

@@ -68,8 +68,8 @@ public class GameData : SingletonMonoBehaviour<GameData>
             History.Add(data);
         }
         // Expired and drained entries are removed before summing, so the total only counts live
-        // credit.
-        AppC_RegulationHistory();
+        // credit. A ledger that lost expired credit is written back at once.
+        if (AppC_RegulationHistory()) AppC_SetHistory();
 
         int total = 0;
         for (int i = 0; i < History.Count; i++)
@@ -105,8 +105,9 @@ public class GameData : SingletonMonoBehaviour<GameData>
     }
 
     // 履歴：整理
-    void AppC_RegulationHistory()
+    bool AppC_RegulationHistory()
     {
+        bool expired = false;
         // Entries dated before this cutoff are dropped. For example, on 1 July the cutoff is about
         // 2 January, so credit added on 1 January has expired.
         System.DateTime now = DateTime.Now - System.TimeSpan.FromDays(180);
@@ -122,9 +123,14 @@ public class GameData : SingletonMonoBehaviour<GameData>
             }
             else if (History[i].date < now)
             {
+                // The shop's purchase count loses the expired credit too, so the syncs at start and
+                // on the shop's return don't add it back.
+                SingletonMonoBehaviour<AcccessAppCCloud>.Instance.SubShopCreditNum(History[i].credit);
                 History.Remove(History[i]);
+                expired = true;
             }
         }
+        return expired;
     }
 
     // 外部アクセス-AppC

@@ -194,6 +194,23 @@ public class MenuTests : World
 	}
 
 	[Fact]
+	public void ExpiredCreditIsNotAddedBackAtStartButCreditBoughtWhileAwayIs()
+	{
+		MainReady();
+		One<GameData>().AddCredit( 20 );
+		One<GameData>().SubCredit( 3 );						// the shop's purchase count is now 17
+		One<AcccessAppCCloud>().Save( "HistoryData", Entry( 200, 12 ) + Entry( 30, 5 ) );
+		Restart();
+		Assert.Equal( "5", Txt( "CreditText" ) );
+		Assert.Single( Ledger().Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ) );	// the pruned ledger is written
+		Run( "pause" );
+		new AppCCloud().Purchase.SetItemCount( "BLUESTONE_CATEGORY", 15 );	// 10 bought while away
+		Restart();
+		Assert.Equal( "15", Txt( "CreditText" ) );
+		Assert.Empty( Engine.Errors );
+	}
+
+	[Fact]
 	public void ItemTimerPanelShowsMinutesAndSecondsCappedAt9959()
 	{
 		MainReady();
