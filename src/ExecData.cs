@@ -256,11 +256,17 @@ public class ExecData : SingletonMonoBehaviour<ExecData>
             {
                 // With param {1,6}, time is scaled by 1/6 while the hall is choked. For example,
                 // 60 becomes 10.
-                return time * (GameBalanceParam[0].param[0] / GameBalanceParam[0].param[1]);
+                return time * GetChokeTimeRate();
             }
         }
 
         return time;
+    }
+
+    // The rate at which time passes for relics while the hall is choked, whatever the ball does now.
+    public float GetChokeTimeRate()
+    {
+        return GameBalanceParam[0].param[0] / GameBalanceParam[0].param[1];
     }
  
     public string GetSnsText ( int idx )

@@ -333,7 +333,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 							continue;
 						}else{
 							// ゲーム内補正値
-							float pushSeconds = ((float)tsAll.TotalSeconds - (float)ImageExcavationTimeSpan.TotalSeconds) * SingletonMonoBehaviour<ExecData>.Instance.ChokeTimeRateConv(1.0f);
+							float pushSeconds = ((float)tsAll.TotalSeconds - (float)ImageExcavationTimeSpan.TotalSeconds) * SingletonMonoBehaviour<ExecData>.Instance.GetChokeTimeRate();
 							if((ex.ArrivalTimeProgress + (float)ImageExcavationTimeSpan.TotalSeconds + pushSeconds) >= ex.ArrivalTimeTotal)
 							{
 								ex.SetArrival();
@@ -1126,7 +1126,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 									setTime = (int)tempSec;
 								}else{
 									float subt = tempSec - cpSec;
-									float chokerate = SingletonMonoBehaviour<ExecData>.Instance.ChokeTimeRateConv(1.0f);
+									float chokerate = SingletonMonoBehaviour<ExecData>.Instance.GetChokeTimeRate();
 									tempSec = cpSec + (subt / chokerate);
 									setTime = (int)tempSec;
 								}

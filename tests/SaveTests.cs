@@ -263,6 +263,24 @@ public class SaveTests : World
 	}
 
 	[Fact]
+	public void OfflineTimeAfterTheGlassFillsMovesRelicsAtTheChokeRate()
+	{
+		Play();
+		Kinds( 3 );
+		Run( "wait 1" );
+		GlassBall ball = One<GlassBall>();
+		ball.ArrivalTimeProgress = ball.ArrivalTimeTotal;
+		Run( "wait 0.1" );
+		Assert.True( ball.GetHallChoke() );
+		float progress = Relics()[1].ArrivalTimeProgress;
+		Run( "pause" );
+		SavedSecondsAgo( 1800 );
+		Restart();
+		Assert.InRange( Relics()[1].ArrivalTimeProgress, progress + 300, progress + 301 );
+		Assert.Empty( Engine.Errors );
+	}
+
+	[Fact]
 	public void PauseNotifiesTheRareRelicOnlyAndNeverQuitsFromTheShopOrNotifiesWhenTurnedOff()
 	{
 		Play();
@@ -279,7 +297,10 @@ public class SaveTests : World
 		Assert.Equal( 3660, Scheduled( 36284 ).Seconds );
 		Note first = Scheduled( 36020 ), second = Scheduled( 36021 );
 		Assert.Equal( "めずらしい拾い物が流れてきました", first.Text );
-		Assert.InRange( first.Seconds, (int)( rare.ArrivalTimeTotal - rare.ArrivalTimeProgress ) - 1, (int)( rare.ArrivalTimeTotal - rare.ArrivalTimeProgress ) );
+		// the time past the glass's fill runs at the choke rate, 1/6
+		GlassBall ball = One<GlassBall>();
+		float full = ball.ArrivalTimeTotal - ball.ArrivalTimeProgress, left = rare.ArrivalTimeTotal - rare.ArrivalTimeProgress;
+		Assert.InRange( first.Seconds, (int)( full + ( left - full ) * 6 ) - 1, (int)( full + ( left - full ) * 6 ) );
 		Assert.Equal( first.Seconds + 3600, second.Seconds );
 		Assert.Null( Scheduled( 37548 ) );
 		Assert.Null( Scheduled( 37549 ) );
