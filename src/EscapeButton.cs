@@ -6,6 +6,7 @@ public class EscapeButton : MonoBehaviour {
 	GameObject dispMenyuObj = null;
 	GameObject hideMenyuObj = null;
 	GameObject BottomMenuObj = null;
+	bool restored = false;
 
 
 
@@ -26,6 +27,15 @@ public class EscapeButton : MonoBehaviour {
 			menyu_hide = true;
 		}else{
 			menyu_hide = false;
+		}
+		// 保存された非表示状態を最初のフレームで反映（名前で探すスクリプトのStart後）
+		if(!restored){
+			restored = true;
+			if(menyu_hide){
+				dispMenyuObj.SetActive (false);
+				hideMenyuObj.SetActive (true);
+				BottomMenuObj.SetActive (false);
+			}
 		}
 
 		Button now_btn = GetComponent<Button>();

@@ -71,6 +71,23 @@ public class SaveTests : World
 	}
 
 	[Fact]
+	public void MenusHiddenAtPauseStartHiddenAndComeBackWithTheTownName()
+	{
+		Play( "Sabaku" );
+		Run( "click EscapeButton", "pause" );
+		Restart();
+		Assert.False( Shown( "MenuTopOpen" ) );
+		Assert.True( Shown( "MenuTopClose" ) );
+		Assert.False( Shown( "MenuBottomPanel" ) );
+		Assert.Contains( "[sound] se SE04", Run( "wait 1", "tap 0 3.5" ) );
+		Run( "click EscapeButton" );
+		Assert.True( Shown( "MenuBottomPanel" ) );
+		Assert.Equal( "砂町Sabaku", Txt( "CityNameText" ) );
+		Assert.Equal( 0, One<GameData>().save_data.Option.TopMenuHide );
+		Assert.Empty( Engine.Errors );
+	}
+
+	[Fact]
 	public void Job20_PauseSavesAndQuitsAndTheNextStartResumesTheTown()
 	{
 		Play( "Sabaku" );
