@@ -1,5 +1,5 @@
 // Turns typed commands into frames, taps, clicks and reads of the screen. One command per line:
-//   wait SECONDS | tap NAME | tap X Y | click NAME | toggle NAME | type NAME [TEXT] | pause | resume
+//   wait SECONDS | tap NAME | tap X Y | click NAME | toggle NAME | scroll NAME VALUE | type NAME [TEXT] | pause | resume
 //   network off|on | look [NAME] | quit
 // NAME is an active object's exact name in the scene tree; NAME#N picks the N-th one (1-based, tree order).
 using System;
@@ -87,6 +87,15 @@ namespace Example
 				if( toggle == null ) return arg + " has no Toggle";
 				toggle.isOn = !toggle.isOn;
 				return Frames( 1, arg + " is " + ( toggle.isOn ? "on" : "off" ) );
+			case "scroll":
+				sp = arg.LastIndexOf( ' ' );
+				float value;
+				if( sp < 0 || !float.TryParse( arg.Substring( sp + 1 ), NumberStyles.Float, CultureInfo.InvariantCulture, out value ) ) return "usage: scroll NAME VALUE";
+				if( ( go = Find( arg.Substring( 0, sp ), out error ) ) == null ) return error;
+				Scrollbar scrollbar = go.GetComponent<Scrollbar>();
+				if( scrollbar == null ) return arg.Substring( 0, sp ) + " has no Scrollbar";
+				scrollbar.value = value;
+				return Frames( 1 );
 			case "type":
 				sp = arg.IndexOf( ' ' );
 				string name = sp < 0 ? arg : arg.Substring( 0, sp ), text = sp < 0 ? "" : arg.Substring( sp + 1 );
@@ -111,7 +120,7 @@ namespace Example
 				if( !Engine.QuitCalled ) Application.Quit();
 				return "";
 			default:
-				return "unknown command: " + cmd + " (wait, tap, click, toggle, type, pause, resume, network, look, quit)";
+				return "unknown command: " + cmd + " (wait, tap, click, toggle, scroll, type, pause, resume, network, look, quit)";
 			}
 		}
 
@@ -159,8 +168,9 @@ namespace Example
 			int seen = 0;
 			foreach( GameObject go in Objects( true ) )
 				if( go.name == name && ++seen == index ) return go;
-			foreach( GameObject go in Objects( false ) )
-				if( go.name == name ) { error = spec + " is not active"; return null; }
+			if( seen == 0 )
+				foreach( GameObject go in Objects( false ) )
+					if( go.name == name ) { error = spec + " is not active"; return null; }
 			error = seen > 0 ? "only " + seen + " active " + name : "no object named " + spec;
 			return null;
 		}

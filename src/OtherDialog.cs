@@ -96,7 +96,7 @@ public class OtherDialog : MonoBehaviour {
 						break;
 
 			case 2:		// ストア評価
-						string text = "https://play.google.com/store/apps/details?id=com.example.sandtown&amp;hl=ja";
+						string text = "https://play.google.com/store/apps/details?id=com.example.sandtown&hl=ja";
 						// This opens the store page outside the game; no dialog state changes.
 						Application.OpenURL(text);
 						SingletonMonoBehaviour<SoundManager>.Instance.PlaySe_OneShot(SoundManager.SE.Decide, 1.0f);

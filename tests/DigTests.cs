@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -34,14 +33,6 @@ public class DigTests : World
 	static ExcavationObj Relic() { return Get<ExcavationObj>( "ExcavationPrefab(Clone)" ); }
 	static int Count( string name ) { return Host.Objects( true ).Count( g => g.name == name ); }
 	static float Dist( Component c ) { return c.transform.position.magnitude; }	// the sand hole is at the origin
-	static string Say( Action a )
-	{
-		TextWriter was = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut( w );
-		try { a(); } finally { Console.SetOut( was ); }
-		return w.ToString();
-	}
 
 	[Fact]
 	public void Job04_TappingSandDigsWithSoundAndEffectsAndSpeedsBallRelicAndSand()
@@ -196,12 +187,11 @@ public class DigTests : World
 	{
 		Play( null, 3, 3, 40 );
 		Run( "click MenuOtherButton", "wait 1" );
-		Scrollbar bar = Get<Scrollbar>( "OtherScrollbar" );
-		Assert.Contains( "se SE16", Say( () => bar.value = 0.3f ) );
-		Assert.DoesNotContain( "se SE16", Say( () => bar.value = 0.5f ) );	// at most one every 0.22 s
+		Assert.Contains( "se SE16", Run( "scroll OtherScrollbar 0.3" ) );
+		Assert.DoesNotContain( "se SE16", Run( "scroll OtherScrollbar 0.5" ) );	// at most one every 0.22 s
 		Run( "wait 0.3" );
-		Assert.DoesNotContain( "se SE16", Say( () => bar.value = 0.5002f ) );	// a jitter
-		Assert.Contains( "se SE16", Say( () => bar.value = 0.7f ) );
+		Assert.DoesNotContain( "se SE16", Run( "scroll OtherScrollbar 0.5002" ) );	// a jitter
+		Assert.Contains( "se SE16", Run( "scroll OtherScrollbar 0.7" ) );
 		Run( "click OtherCollectionButton", "wait 1" );
 		Assert.Equal( "2/50", Txt( "CollectionNumText" ) );
 		GameObject[] rows = Host.Objects( true ).Where( g => g.name == "CollectionDataLIne(Clone)" ).ToArray();

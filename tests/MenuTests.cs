@@ -99,7 +99,7 @@ public class MenuTests : World
 		Assert.True( Shown( "LowURLButton" ) );
 		Run( "click LowButton" );
 		Assert.False( Shown( "Low" ) );
-		Assert.Contains( "[app] open URL https://play.google.com/store/apps/details?id=com.example.sandtown", Run( "click OtherEvaluateButton" ) );
+		Assert.Contains( "[app] open URL https://play.google.com/store/apps/details?id=com.example.sandtown&hl=ja\n", Run( "click OtherEvaluateButton" ) );
 		Run( "click OtherTutorialButton" );
 		Assert.True( Shown( "Tuto000" ) );
 		Run( "click TutorialButton", "click TutorialButton" );	// pages 0 and 1; the rest are locked
