@@ -91,9 +91,10 @@ namespace Example
 				sp = arg.LastIndexOf( ' ' );
 				float value;
 				if( sp < 0 || !float.TryParse( arg.Substring( sp + 1 ), NumberStyles.Float, CultureInfo.InvariantCulture, out value ) ) return "usage: scroll NAME VALUE";
-				if( ( go = Find( arg.Substring( 0, sp ), out error ) ) == null ) return error;
+				string barName = arg.Substring( 0, sp );
+				if( ( go = Find( barName, out error ) ) == null ) return error;
 				Scrollbar scrollbar = go.GetComponent<Scrollbar>();
-				if( scrollbar == null ) return arg.Substring( 0, sp ) + " has no Scrollbar";
+				if( scrollbar == null ) return barName + " has no Scrollbar";
 				scrollbar.value = value;
 				return Frames( 1 );
 			case "type":
