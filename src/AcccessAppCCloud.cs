@@ -28,6 +28,7 @@ public class AcccessAppCCloud : SingletonMonoBehaviour<AcccessAppCCloud>
             Debug.LogWarning(GetType() + "は既に作成されています。");
 
             Destroy(this.gameObject);
+            return;
         }
         else
         {

@@ -39,8 +39,11 @@ public class CMController : SingletonMonoBehaviour<CMController>
     void OnDestroy()
     {
         // The SDK sends its callbacks to the object registered under this name, so the name must
-        // match this GameObject's name.
-        IMobileSdkAdsUnityPlugin.removeObserver( "CMController" );
+        // match this GameObject's name. A destroyed duplicate leaves the instance's registration.
+        if ( this == CMController.Instance )
+        {
+            IMobileSdkAdsUnityPlugin.removeObserver( "CMController" );
+        }
     }
 
     /// <summary>
@@ -250,7 +253,7 @@ public class CMController : SingletonMonoBehaviour<CMController>
     void imobileSdkAdsSpotDidFail( string value )
     {
         Debug.Log( "imobileSdkAdsSpotDidFail:" + value );
-        isReady_Imobile = true;
+        isReady_Imobile = false;
     }
 
     /// <summary>

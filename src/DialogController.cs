@@ -130,7 +130,6 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 			if (wipe.IsMove () == false) {
 				//画面を隠してからOpenして遷移先をActiveにする（フェードアウトして遷移先がフェードインしていく）
 				wipe.Close (FadeTimeList [ExecFadeptn].inTime);
-				AfterFadeDialog.SetActive (true);
 				State = DIALOGSTATE.STATE_DLGIN_FADE_IN;
 
 				//Other
@@ -146,6 +145,7 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 				if (FadeTimeList [ExecFadeptn].name_src == "Item") {
 					Dialogs [8].SetActive (false);
 				}
+				AfterFadeDialog.SetActive (true);
 				// New BGM starts only when entering Other or Item from outside that pair, so
 				// moving between them keeps the current track.
 				if (FadeTimeList [ExecFadeptn].name_dst == "Other" || FadeTimeList [ExecFadeptn].name_dst == "Item") {

@@ -134,7 +134,9 @@ public class ExacationDialog : MonoBehaviour {
 					str=keta.ToString().Insert(0,"00");
 				}else if(ketsu==2){
 					str=keta.ToString().Insert(0,"0");
-				}else if(ketsu!=3){
+				}else if(ketsu==3){
+					str=keta.ToString();
+				}else{
 					Debug.LogError("表示桁エラー"+keta.ToString());
 				}
 

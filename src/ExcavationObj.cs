@@ -246,12 +246,13 @@ public class ExcavationObj : MonoBehaviour {
 							if( percent < 1.0f ) {
 								// Ease-out: 1 - sin(p*90deg) falls from 1 to 0 as p goes 0..1, so
 								// the find slows as it nears the pit. Example: p=0.5 gives
-								// 1-0.707=0.293, so len sits about 29% of the way from totalrad
-								// back to StartLen.
+								// 1-0.707=0.293, so len sits about 29% of StartLen beyond
+								// totalrad.
 								percent = 1.0f - Mathf.Sin( Mathf.Deg2Rad * (percent * 90.0f) );
-								// len runs from StartLen at p=0 down to totalrad at p=1, where the
-								// find's collision circle just touches the pit's.
-								float len = (StartLen - totalrad) * percent + totalrad;
+								// len runs from StartLen + totalrad (the start point) at p=0 down
+								// to totalrad at p=1, where the find's collision circle just
+								// touches the pit's.
+								float len = StartLen * percent + totalrad;
 								Vector3 pos = Quaternion.Euler( 0.0f , 0.0f , startAng) * new Vector3( len , 0.0F , 0.0f );
 								pos += gameObj.transform.localPosition;
 								transform.localPosition = pos;

@@ -204,7 +204,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 				if(DekoPin)
 				{
 					//デコピン排出までの時間を加味する
-					DekoPinTime = DekoPinTime - ComTime;
+					DekoPinTime = DekoPinTime - (bFirstFlag ? ComTime : ts);
 					if(DekoPinTime > System.TimeSpan.FromSeconds(0))
 					{
 						DekoPin = true;

@@ -886,6 +886,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
                         if (exobj.ExcavationKind == ExcavationData.BONUSSCOOP_ID) continue; // ボーナスおやきは保存しない
                         if (exobj.mode >= ExcavationObj.ITEMMODE_PICKUP) continue; // 出土or回収は保存しない
                         if (exobj.startPos.x == 0 && exobj.startPos.y == 0 && exobj.startPos.z == 0) continue; // 開始位置ゼロは初期化前なので保存しない
+                        if (objNo >= ExcavationObjData.Length) break; // Only two slots: later objects are not saved.
 
                         ExcavationObjData[objNo].ItemKind = exobj.ExcavationKind;
                         ExcavationObjData[objNo].mode = exobj.mode;

@@ -202,12 +202,12 @@ public class TimeSacaleChange : MonoBehaviour {
 			var myButtonColor = new SpriteState ();
 			var myImage = GetComponent<Image>();
 
-			myButtonColor.highlightedSprite = sp_mi[2];
-			myButtonColor.pressedSprite     = sp_mi[2];
-			myButtonColor.disabledSprite    = sp_mi[2];
+			myButtonColor.highlightedSprite = sp_mi[0];
+			myButtonColor.pressedSprite     = sp_mi[1];
+			myButtonColor.disabledSprite    = null;
 
 			thisBtn.spriteState = myButtonColor;
-			myImage.sprite = sp_mi[2];
+			myImage.sprite = sp_mi[0];
 		}
 	}
 }

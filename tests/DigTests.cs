@@ -51,8 +51,8 @@ public class DigTests : World
 		Assert.Contains( "se SE04", o );
 		// A normal dig takes 1 s off the ball's and the relic's way, a critical one 4 s (two frames also passed).
 		float dx = crit ? 4f : 1f;
-		Assert.Equal( b0 + dx + 2 / 30f, ball.ArrivalTimeProgress, 2 );
-		Assert.Equal( r0 + dx + 2 / 30f, relic.ArrivalTimeProgress, 2 );
+		Assert.Equal( b0 + dx + 2 / 30f, ball.ArrivalTimeProgress, 0.005f );
+		Assert.Equal( r0 + dx + 2 / 30f, relic.ArrivalTimeProgress, 0.005f );
 		Assert.True( sand.mainTextureOffset.y - s1 >= 0.000125f * 3.9f );	// the sand runs at least 4 times faster
 		Assert.Equal( 1, Count( "Effect_tap_01(Clone)" ) );
 		Assert.Equal( 1, Count( crit ? "Effect_tap_03(Clone)" : "Effect_tap_02(Clone)" ) );
@@ -88,12 +88,12 @@ public class DigTests : World
 		// The relic moves at 1/6 of its pace, and digging is refused.
 		float p = relic.ArrivalTimeProgress;
 		Run( "wait 3" );
-		Assert.Equal( p + 0.5f, relic.ArrivalTimeProgress, 2 );
+		Assert.Equal( p + 0.5f, relic.ArrivalTimeProgress, 0.005f );
 		o = Run( "tap TouchBox" );
 		Assert.Contains( "se SE13", o );
 		Assert.DoesNotContain( "se SE03", o );
 		Assert.DoesNotContain( "se SE04", o );
-		Assert.Equal( p + 0.5f + 1 / 180f, relic.ArrivalTimeProgress, 2 );
+		Assert.Equal( p + 0.5f + 1 / 180f, relic.ArrivalTimeProgress, 0.005f );
 		o = Run( "tap GlassBall" );
 		Assert.Contains( "se SE05", o );
 		Assert.True( Shown( "effect_glass_tap_01(Clone)" ) );
@@ -233,7 +233,7 @@ public class DigTests : World
 			string o = Run( "tap TouchBox" );
 			bool crit = o.Contains( "se SE15" );
 			Assert.NotEqual( crit, o.Contains( "se SE14" ) );
-			Assert.Equal( b0 + ( crit ? 6f : 2f ) + 1 / 30f, ball.ArrivalTimeProgress, 2 );
+			Assert.Equal( b0 + ( crit ? 6f : 2f ) + 1 / 30f, ball.ArrivalTimeProgress, 0.005f );
 			string dust = slot == 2 ? "dust_03" : "dust_02";
 			Assert.InRange( Host.Objects( true ).Count( g => g.name.Contains( dust ) ), 2, 3 );
 			gc.ScoopItemCount[slot] = 0f;

@@ -250,6 +250,11 @@ public class SaveTests : World
 		Assert.Equal( r[1].ExcavationKind, PlayerPrefs.GetInt( "ExcavationObjParam00:ItemKind" ) );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "ExcavationObjParam00:frame" ) );
 		Assert.Equal( -1, PlayerPrefs.GetInt( "ExcavationObjParam01:ItemKind" ) );
+		// with one more, three relics move when the new ones save at their start: the two slots take the first two
+		UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "ExcavationPrefab" ) ).GetComponent<ExcavationObj>().ExcavationKind = 8;
+		Run( "wait 0.1" );
+		Assert.Equal( r[1].ExcavationKind, PlayerPrefs.GetInt( "ExcavationObjParam00:ItemKind" ) );
+		Assert.Equal( 7, PlayerPrefs.GetInt( "ExcavationObjParam01:ItemKind" ) );
 		Assert.Empty( Engine.Errors );
 	}
 
@@ -276,6 +281,22 @@ public class SaveTests : World
 		Assert.Equal( relic.ArrivalTimeTotal, relic.ArrivalTimeProgress );
 		Assert.True( Shown( "ExcavationCollision" ) );
 		Assert.InRange( One<GameController>().BonusScoopReplaceTime, 885f, 895f );
+		Assert.Empty( Engine.Errors );
+	}
+
+	[Fact]
+	public void OfflineTimeBeforeTheGlassFillsIsAllThatLeavesTheDekoPinTime()
+	{
+		Play();
+		GameController gc = One<GameController>();
+		gc.DekoPin = true;
+		gc.DekoPinTime = TimeSpan.FromSeconds( 1000 );
+		One<GameData>().Save();
+		SavedSecondsAgo( 10 );
+		Application.LoadLevel( "GameMain" );
+		Run( "wait 0.1" );
+		Assert.True( One<GameController>().DekoPin );
+		Assert.InRange( One<GameController>().DekoPinTime.TotalSeconds, 989, 991 );
 		Assert.Empty( Engine.Errors );
 	}
 
