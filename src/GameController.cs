@@ -159,13 +159,13 @@ public class GameController : SingletonMonoBehaviour<GameController>
 
 
 			// デコピン状態の取得
-			if(SingletonMonoBehaviour<GameData>.Instance.save_data.ItemDdata.DekoRemainingFlag == 1){
+			if(SingletonMonoBehaviour<GameData>.Instance.save_data.ItemData.DekoRemainingFlag == 1){
 				DekoPin = true;
 			}else{
 				DekoPin = false;
 			}
 			//デコピン残り時間を取得
-			DekoPinTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemDdata.DekoRemainingTime;
+			DekoPinTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemData.DekoRemainingTime;
 
 			bool bFirstFlag;
 
@@ -349,10 +349,10 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			}
 
 			// アイテム使用分を演算する
-			float ScoopItemRemTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemDdata.ScoopRemainingTime;
+			float ScoopItemRemTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemData.ScoopRemainingTime;
 			if(ScoopItemRemTime > 0.0f)
 			{
-				int save_ScoopItemKind = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemDdata.ScoopKind;
+				int save_ScoopItemKind = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemData.ScoopKind;
 				if(save_ScoopItemKind >= 0)
 				{
 					// ScoopKind is used as an index into ScoopItemCount with no upper check, so it
@@ -364,7 +364,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 
 
 			// ボーナス砂の時間計算
-			BonusScoopReplaceTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemDdata.BonusScoopTime;
+			BonusScoopReplaceTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemData.BonusScoopTime;
 			// Offline time is added to the bonus-sand timer.
 			BonusScoopReplaceTime = BonusScoopReplaceTime + (float)tsAll.TotalSeconds;
 			// If the timer is within sand_speed_max (10 s) of the recast time, it is moved back to
@@ -402,7 +402,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 		if(PlusButton)
 		{
 			TimeSacaleChange tpb = PlusButton.GetComponent<TimeSacaleChange>();
-			tpb.SetTimaGageState( TIMEGAGEKIND.TG_10MIN );
+			tpb.SetTimeGageState( TIMEGAGEKIND.TG_10MIN );
 		}
 
 		// タップ時のエフェクトを生成(資源から取得)

@@ -1086,7 +1086,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
         public GameData.SaveData_Option Option = new GameData.SaveData_Option();
         public GameData.SaveData_Collection Collection = new GameData.SaveData_Collection();
         public GameData.SaveData_ObjectData ObjectData = new GameData.SaveData_ObjectData();
-        public GameData.SaveData_ItemData ItemDdata = new GameData.SaveData_ItemData();
+        public GameData.SaveData_ItemData ItemData = new GameData.SaveData_ItemData();
 
         public SaveData()
         {
@@ -1094,7 +1094,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
 
 
         /// <summary>
-        /// Each section writes its own keys. Whole and Option, ObjectData and ItemDdata go to
+        /// Each section writes its own keys. Whole and Option, ObjectData and ItemData go to
         /// PlayerPrefs, while Collection goes to the cloud store.
         /// </summary>
         public void Save()
@@ -1103,7 +1103,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
             Option.Save();
             Collection.Save();
             ObjectData.Save();
-            ItemDdata.Save();
+            ItemData.Save();
         }
 
         public bool Load()
@@ -1116,7 +1116,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
             Option.Load();
             Collection.Load();
             ObjectData.Load();
-            ItemDdata.Load();
+            ItemData.Load();
             return ret;
         }
     }

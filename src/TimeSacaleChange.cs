@@ -153,7 +153,7 @@ public class TimeSacaleChange : MonoBehaviour {
 	/// Applies the sprites for a given scale without sound; the middle branch sets up this button
 	/// as the minus button.
 	/// </summary>
-	public void SetTimaGageState(GameController.TIMEGAGEKIND stat)
+	public void SetTimeGageState(GameController.TIMEGAGEKIND stat)
 	{
 		if(stat == GameController.TIMEGAGEKIND.TG_10MIN)
 		{
