@@ -18,10 +18,10 @@ public class DropNumPlate : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		int num = SingletonMonoBehaviour<GameData>.Instance.save_data.Collection.GetKindNum ();
+		int kindNum = SingletonMonoBehaviour<GameData>.Instance.save_data.Collection.GetKindNum ();
 		// Counts below 50 show the base badge, 50 and up the 50 badge; the 100 badge needs every
 		// implemented kind collected and more than 50 implemented.
-		if (num < 50) {
+		if (kindNum < 50) {
 			mark000.SetActive (true);
 			mark050.SetActive (false);
 			mark100.SetActive (false);
@@ -29,7 +29,7 @@ public class DropNumPlate : MonoBehaviour {
 			mark000.SetActive (false);
 			mark050.SetActive (true);
 			mark100.SetActive (false);
-			if (num >= SingletonMonoBehaviour<GameData>.Instance.COLLECTION_IMPLEMENTATION_MAX 
+			if (kindNum >= SingletonMonoBehaviour<GameData>.Instance.COLLECTION_IMPLEMENTATION_MAX 
 			    && SingletonMonoBehaviour<GameData>.Instance.COLLECTION_IMPLEMENTATION_MAX > 50) {
 				mark000.SetActive (false);
 				mark050.SetActive (false);

@@ -36,7 +36,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 	private bool NetError = false;
 
 	private ScreenWipe wipe;
-	private bool inwide = false;
+	private bool inwipe = false;
 	private bool GamePause = false;
 	public GAMESTATE GameMode = GAMESTATE.GAMESTATE_INIT;
 
@@ -57,17 +57,9 @@ public class GameController : SingletonMonoBehaviour<GameController>
 	private GameObject EffectItemUseObj;	// アイテム使用時エフェクト
 	private bool Critical = false;
 
-	/// <summary>
-	/// Sized from ItemUseEffect_MAX, which is declared below; static fields initialize in textual
-	/// order, so this array is built before ItemUseEffect_MAX is set to 5.
-	/// </summary>
-	private GameObject[] effect_Itemuse = new GameObject[(int)ItemUseEffect_MAX];		// アイテム使用時エフェクト
+	private GameObject[] effect_Itemuse = new GameObject[ItemUseEffect_MAX];		// アイテム使用時エフェクト
 	private static int ItemUseEffect_MAX = 5;
-	/// <summary>
-	/// Also sized while ItemUseEffect_MAX is still at its default, so its length can differ from
-	/// the loop bound of 5 used in Start, Update and GetUseItemEffect.
-	/// </summary>
-	private bool[] EffectItemUse = new bool[(int)ItemUseEffect_MAX];			// アイテム使用
+	private bool[] EffectItemUse = new bool[ItemUseEffect_MAX];			// アイテム使用
 
 	public float[] ScoopItemCount = new float[3];				// アイテム使用中のカウント(0:時間アイテム、1:DX時間アイテム、2:砂速アイテム)
 	public float BonusScoopReplaceTime = 0.0f;
@@ -167,14 +159,14 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			//デコピン残り時間を取得
 			DekoPinTime = SingletonMonoBehaviour<GameData>.Instance.save_data.ItemData.DekoRemainingTime;
 
-			bool bFirstFlag;
+			bool bFilled;
 
 			// Replays the offline span against the hourglass. Each pass either uses up the rest of
 			// ts inside the current fill, or fills the glass, keeps the overflow in ts and, while
 			// DekoPin time remains, restarts the glass and loops again.
 			while(true)
 			{
-				bFirstFlag = false;
+				bFilled = false;
 				System.TimeSpan ComTime;
 				// Seconds still needed to fill the glass. For example, a total of 600 and progress
 				// of 450 gives 150 s.
@@ -188,7 +180,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 					// the glass was filling. Nuggets use it below to decide whether they arrived
 					// while the player was away.
 					ImageExcavationTimeSpan += ts;
-					bFirstFlag = false;
+					bFilled = false;
 				}else{
 					// 砂移動分を加味する（この内部では砂時計が次に移動するように設定される）
 					glassBall.ArrivalTimeProgress += (float)ts.TotalSeconds;
@@ -197,14 +189,14 @@ public class GameController : SingletonMonoBehaviour<GameController>
 					// added to the image span.
 					ts = ts - ComTime;
 					ImageExcavationTimeSpan += ComTime;
-					bFirstFlag = true;
+					bFilled = true;
 				}
 
 				// デコピン有無がまだ残っている
 				if(DekoPin)
 				{
 					//デコピン排出までの時間を加味する
-					DekoPinTime = DekoPinTime - (bFirstFlag ? ComTime : ts);
+					DekoPinTime = DekoPinTime - (bFilled ? ComTime : ts);
 					if(DekoPinTime > System.TimeSpan.FromSeconds(0))
 					{
 						DekoPin = true;
@@ -214,7 +206,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 					}
 					// The loop only keeps going when the glass filled this pass and DekoPin time
 					// is still left. Any other result ends the offline replay.
-					if(bFirstFlag)
+					if(bFilled)
 					{
 						if(DekoPin)
 						{
@@ -416,9 +408,9 @@ public class GameController : SingletonMonoBehaviour<GameController>
 		effect_Dust_critical[1] = (GameObject)Resources.Load("Effect/effect_critical_dust_02");
 		effect_Dust_critical[2] = (GameObject)Resources.Load("Effect/effect_critical_dust_03");
 
-		for(int i = 0; i < (int)ItemUseEffect_MAX; ++i){
-			int wrki = i+1;
-			effect_Itemuse[i] = (GameObject)Resources.Load("Effect/effect_use_"+ wrki.ToString("D2"));
+		for(int i = 0; i < ItemUseEffect_MAX; ++i){
+			int effectNo = i+1;
+			effect_Itemuse[i] = (GameObject)Resources.Load("Effect/effect_use_"+ effectNo.ToString("D2"));
 		}
 
 		// ボーナス獲得アイテムを取得
@@ -471,19 +463,19 @@ public class GameController : SingletonMonoBehaviour<GameController>
 	void Update()
 	{
 		// ワイプ開始
-		if(!inwide)
+		if(!inwipe)
 		{
 			wipe.Close(fadein_speed, null);
-			inwide = true;
+			inwipe = true;
 		}
 
 		// When the network cannot be reached, NetError is latched and is never cleared in this
 		// class. From then on every Update returns early.
 		if(Application.internetReachability == NetworkReachability.NotReachable){
 			NetError = true;
-			GameObject wrk = GameObject.Find("NetError");
-			if(wrk){
-				GameObject NetCanvas = (wrk.transform.FindChild("Canvas")).gameObject;
+			GameObject netErrorObj = GameObject.Find("NetError");
+			if(netErrorObj){
+				GameObject NetCanvas = (netErrorObj.transform.FindChild("Canvas")).gameObject;
 				if(NetCanvas){
 					NetCanvas.SetActive(true);
 				}
@@ -708,7 +700,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 		// made, the rest of Update is skipped.
 		if(EffectItemUseObj == null)
 		{
-			for(int i = 0; i < (int)ItemUseEffect_MAX;++i)
+			for(int i = 0; i < ItemUseEffect_MAX;++i)
 			{
 				if(EffectItemUse[i] == true)
 				{
@@ -999,8 +991,8 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			Vector3 hallPos = hall.transform.localPosition;
 			// Random.Range with ints leaves out the upper bound, so 2 or 3 dust puffs are made,
 			// each 0.75–3 units from the hole on each axis with a random sign.
-			int rnd = Random.Range(2, 4);
-			for(int i = 0; i < rnd; ++i)
+			int dustNum = Random.Range(2, 4);
+			for(int i = 0; i < dustNum; ++i)
 			{
 				float xrnd = Random.Range(0.75f, 3.0f);
 				if(Random.Range(0.0f, 1.0f) < 0.5f)
@@ -1104,10 +1096,10 @@ public class GameController : SingletonMonoBehaviour<GameController>
 					SingletonMonoBehaviour<LocalNotification>.Instance.SetLocalNotification(LocalNotification_GlassBall, setTime, 36283);
 					int setTime2 = setTime + (int)LocalNotification_2ndTime;
 					SingletonMonoBehaviour<LocalNotification>.Instance.SetLocalNotification(LocalNotification_GlassBall, setTime2, 36284);
-					string[] wrk = { LocalNotification_Normal, LocalNotification_Rarity, };
-					int[] heardidx = { 37548, 36020, 37549, 36021 };
-					// Only slot 1 gets nugget notifications; i starts at 1. heardidx[i] is the
-					// first id and heardidx[i+2] is the repeat id.
+					string[] notifyTexts = { LocalNotification_Normal, LocalNotification_Rarity, };
+					int[] notifyIds = { 37548, 36020, 37549, 36021 };
+					// Only slot 1 gets nugget notifications; i starts at 1. notifyIds[i] is the
+					// first id and notifyIds[i+2] is the repeat id.
 					for(int i = 1; i < 2; ++i)
 					{
 						if(ExcavationObject[i] != null)
@@ -1134,10 +1126,10 @@ public class GameController : SingletonMonoBehaviour<GameController>
 								{
 									setTime = 60;
 								}
-								SingletonMonoBehaviour<LocalNotification>.Instance.SetLocalNotification(wrk[i], setTime, heardidx[i]);
+								SingletonMonoBehaviour<LocalNotification>.Instance.SetLocalNotification(notifyTexts[i], setTime, notifyIds[i]);
 
 								int setTime2_2 = setTime + (int)LocalNotification_2ndTime;
-								SingletonMonoBehaviour<LocalNotification>.Instance.SetLocalNotification(wrk[i], setTime2_2, heardidx[i+2]);
+								SingletonMonoBehaviour<LocalNotification>.Instance.SetLocalNotification(notifyTexts[i], setTime2_2, notifyIds[i+2]);
 
 							}
 						}
@@ -1191,14 +1183,14 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			scale = TIMEGAGEKIND.TG_10MIN;
 		}
 		TimeGageKind = scale;
-		int e = (int)TimeGageKind;
+		int kindIdx = (int)TimeGageKind;
 		for(int i = 0; i < 4; ++i)
 		{
 			if(TimeGageObj[i] == null)
 			{
 				continue;
 			}
-			if(i == e)
+			if(i == kindIdx)
 			{
 				TimeGageObj[i].SetActive(true);
 			}else{
@@ -1323,7 +1315,7 @@ public class GameController : SingletonMonoBehaviour<GameController>
 	// 効果中判定用
 	public bool GetUseItemEffect()
 	{
-		for(int i = 0; i < (int)ItemUseEffect_MAX; ++i)
+		for(int i = 0; i < ItemUseEffect_MAX; ++i)
 		{
 			if(EffectItemUse[i])
 			{

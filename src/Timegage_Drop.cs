@@ -6,7 +6,7 @@ public class Timegage_Drop : MonoBehaviour {
 	public float ArrivalTimeProgress  = 0.0f;
 	public int Rarity;
 
-	GameObject topmenuobj;
+	GameObject timegagedrops;
 
 	void Start () {
 
@@ -33,8 +33,7 @@ public class Timegage_Drop : MonoBehaviour {
 						GameObject timegagebaseimagepanel = menutopbase.transform.FindChild("TimeGageBaseImage").gameObject;
 						if(timegagebaseimagepanel)
 						{
-							// Assigns the field, because the local of the same name hides it.
-							this.topmenuobj = timegagebaseimagepanel.transform.FindChild("Timegage_Drops").gameObject;
+							timegagedrops = timegagebaseimagepanel.transform.FindChild("Timegage_Drops").gameObject;
 						}
 					}
 
@@ -42,9 +41,9 @@ public class Timegage_Drop : MonoBehaviour {
 			}
 		}
 
-		if(this.topmenuobj != null)
+		if(timegagedrops != null)
 		{
-			transform.SetParent(this.topmenuobj.transform);
+			transform.SetParent(timegagedrops.transform);
 		}
 	}
 	
