@@ -177,25 +177,25 @@ public class ExcavationData : SingletonMonoBehaviour<ExcavationData>
 
 		int acum = SingletonMonoBehaviour<GameData>.Instance.save_data.Collection.GetKindNum();
 
-		List<int> l = new List<int>(ExcavationParam.Length);
-		for (int num = 0; num < ExcavationParam.Length; num++)
+		List<int> candidates = new List<int>(ExcavationParam.Length);
+		for (int kind = 0; kind < ExcavationParam.Length; kind++)
 		{
-			if (!GetIsActive(num)) continue;
-			bool rare = ExcavationParam[num].rarity >= RARE_RARITY;
+			if (!GetIsActive(kind)) continue;
+			bool rare = ExcavationParam[kind].rarity >= RARE_RARITY;
 			if (rare != (slot == 1)) continue;
-			if (ExcavationParam[num].cnum <= acum)
+			if (ExcavationParam[kind].cnum <= acum)
 			{
-				l.Add(num);
+				candidates.Add(kind);
 			}
 		}
 
-		if (l.Count == 0)
+		if (candidates.Count == 0)
 		{
 			// slot 0 の呼び出し側は -1 を確認しないので、必ず何か返す
 			if (slot == 0) return 0;
 			return -1;
 		}
-		return l[Random.Range(0, l.Count)];
+		return candidates[Random.Range(0, candidates.Count)];
 	}
 
 	// 到着までの秒数
@@ -204,7 +204,7 @@ public class ExcavationData : SingletonMonoBehaviour<ExcavationData>
 		if (isItem(kind))
 		{
 			// ItemParam[9] の "price" には到達秒数が入っている
-			return (float)SingletonMonoBehaviour<ExecData>.Instance.GetItemParam(9).price;
+			return SingletonMonoBehaviour<ExecData>.Instance.GetItemParam(9).price;
 		}
 		if (!IsInTable(kind)) return 60f;
 		return ExcavationParam[kind].time * 60f;

@@ -90,11 +90,11 @@ public class ExecData : SingletonMonoBehaviour<ExecData>
         /// <summary>
         /// The flag comes first in the arguments, even though cnum is declared first in the struct.
         /// </summary>
-        public GLASSBALLTIME(int t0,int t1,float[] t2)
+        public GLASSBALLTIME(int flg,int cnum,float[] time)
         {
-            this.flag = t0;
-            this.cnum = t1;
-		    this.time = t2;
+            this.flag = flg;
+            this.cnum = cnum;
+		    this.time = time;
 		}
     }
     public struct ITEMPARAM
@@ -155,69 +155,64 @@ public class ExecData : SingletonMonoBehaviour<ExecData>
     
     public float GetTapPercent( int ptn,bool critical)
     {
-        int np = 0;
+        int offset = 0;
         if (critical)
-            np = 1;
+            offset = 1;
 
         // Each pattern occupies two adjacent entries, normal then critical, so ptn must be 0..3
         // for the four-pattern tables. For example, ptn 2 with critical gives index 5.
-        int idx = ptn * 2 + np;
-        
-        return CriticalTapParam[idx];
+        return CriticalTapParam[ptn * 2 + offset];
     }
     public float GetTapSecond( int ptn,bool critical)
     {
-        int np = 0;
+        int offset = 0;
         if (critical)
-            np = 1;
+            offset = 1;
 
-        int idx = ptn * 2 + np;
-        
-        return SecondTapParam[idx];
+        return SecondTapParam[ptn * 2 + offset];
     }
     
     public float GetGlassBallTime()
     {
-        int num = 0;
+        int i = 0;
         
         // This value is always overwritten below and never reaches the return.
-        float r = 30f+Random.Range(0f, 90f);
+        float minutes = 30f+Random.Range(0f, 90f);
 
         int NewIdx = 0;
 
         // このパターンに登場するアセットの種類数で振り分け
-        for( num=0; num<GLASSBALLTIME_MAX; num++ )
+        for( i=0; i<GLASSBALLTIME_MAX; i++ )
         {
-            int flg = GlassBallTime[num].flag;
-            int ncnum = GlassBallTime[num].cnum;
+            int flg = GlassBallTime[i].flag;
+            int ncnum = GlassBallTime[i].cnum;
             int acum = SingletonMonoBehaviour<GameData>.Instance.save_data.Collection.GetKindNum();
 
             if (flg == 1)
             {
                 if (ncnum < acum)
-                    NewIdx = num;
+                    NewIdx = i;
             }            
         }
         
         // 存在する物からランダムに引っ張ってくる
-        List<float> l = new List<float>(8);
+        List<float> candidates = new List<float>(8);
         // Each time array must hold at least 8 entries. Zero entries are gaps and are skipped;
         // every flagged row has at least one positive value, so the list is never empty.
-        for (num = 0; num < 8; num++)
+        for (i = 0; i < 8; i++)
         {
-            float x =GlassBallTime[NewIdx].time[num];
+            float x =GlassBallTime[NewIdx].time[i];
             if (x > 0f)
             {
-                l.Add(x);
+                candidates.Add(x);
             }
         }
 
-        int rn = Random.Range(0, l.Count);
-        r = (float)l[rn];
+        minutes = candidates[Random.Range(0, candidates.Count)];
 
         // Table values are in minutes and the result is in seconds. For example, a pick of 45
         // returns 2700.
-        return r*60f; //逆変換
+        return minutes*60f; //逆変換
         
     }
 
@@ -236,8 +231,7 @@ public class ExecData : SingletonMonoBehaviour<ExecData>
     {
         // Scoop kinds start after the entry at index 0, so kind 0 maps to the silver scoop at
         // index 1.
-        int i = kind+1; // 自動デコピンがあるので+1
-        return ItemParam[i];
+        return ItemParam[kind+1]; // 自動デコピンがあるので+1
     }
     public ITEMPARAM GetItemParam(int kind)
     {

@@ -333,13 +333,13 @@ public class GameData : SingletonMonoBehaviour<GameData>
             // every save as current.
             PlayerPrefs.SetInt("SaveDataVersion", VERSION);
             // 名前の取得
-            GameObject obj1 = GameObject.Find("CityNameText");
-            if (obj1)
+            GameObject plateObj = GameObject.Find("CityNameText");
+            if (plateObj)
             {
-                NamePlate name = obj1.GetComponent<NamePlate>();
-                if (name)
+                NamePlate plate = plateObj.GetComponent<NamePlate>();
+                if (plate)
                 {
-                    SunamachiName = name.GetNamePlate();
+                    SunamachiName = plate.GetNamePlate();
                 }
             }
             PlayerPrefs.SetString("SunamachiName", SunamachiName);
@@ -363,9 +363,8 @@ public class GameData : SingletonMonoBehaviour<GameData>
 
             if (PlayerPrefs.HasKey("savetime"))
             {
-                string value1 = PlayerPrefs.GetString("savetime");
                 // Parses the ToBinary string written by Save. A malformed value throws here.
-                savetime = DateTime.FromBinary(System.Convert.ToInt64(value1));
+                savetime = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("savetime")));
             }
             else
             {
@@ -386,13 +385,13 @@ public class GameData : SingletonMonoBehaviour<GameData>
             }
 
             // Pushes the loaded name back onto the scene's plate so the UI matches the data.
-            GameObject obj1 = GameObject.Find("CityNameText");
-            if (obj1)
+            GameObject plateObj = GameObject.Find("CityNameText");
+            if (plateObj)
             {
-                NamePlate name = obj1.GetComponent<NamePlate>();
-                if (name)
+                NamePlate plate = plateObj.GetComponent<NamePlate>();
+                if (plate)
                 {
-                    name.SetNamePlate(SunamachiName);
+                    plate.SetNamePlate(SunamachiName);
                 }
             }
             // チュートリアル通過状態
@@ -626,21 +625,21 @@ public class GameData : SingletonMonoBehaviour<GameData>
         /// </summary>
         public int GetKindNum() // ゲットしたアイテムの種類
         {
-            int num = 0;
+            int count = 0;
             for (int ii = 0; ii < COLLECTION_MAX; ii++)
             {
-                if (this.collectionData[ii].num > 0) num++;
+                if (this.collectionData[ii].num > 0) count++;
             }
-            return num;
+            return count;
         }
         public int GetAllNum() // ゲットしたアイテムのかず
         {
-            int num = 0;
+            int total = 0;
             for (int ii = 0; ii < COLLECTION_MAX; ii++)
             {
-                num += this.collectionData[ii].num;
+                total += this.collectionData[ii].num;
             }
-            return num;
+            return total;
         }
 
         public void Save()
@@ -669,12 +668,12 @@ public class GameData : SingletonMonoBehaviour<GameData>
                 }
                 return;
             }
-            var value1 = System.Convert.ToString(data).Split(',');
-            for (int ii = 0; ii < value1.Length; ii++)
+            var words = data.Split(',');
+            for (int ii = 0; ii < words.Length; ii++)
             {
-                string void1 = value1[ii];
-                if (void1 == null) { break; }
-                var value = void1.Split('@');
+                string word = words[ii];
+                if (word == null) { break; }
+                var value = word.Split('@');
                 if (value[0].Length <= 0) { continue; }
                 // Records are matched by their position in the string. Entries beyond those stored
                 // keep their current values.
@@ -716,14 +715,14 @@ public class GameData : SingletonMonoBehaviour<GameData>
             // Stored as a seconds string because PlayerPrefs has no TimeSpan or double setter.
             PlayerPrefs.SetString("ItemData:RemainingTime", DekoRemainingTime.TotalSeconds.ToString());
 
-            // Kind 2 takes priority over kind 0 when both are held. Only one kind and its count
+            // Kind 2 takes priority over kind 0 when both are held. Only one kind and its time
             // are kept.
             ScoopKind = 0;
             ScoopRemainingTime = 0;
             if (SingletonMonoBehaviour<GameController>.Instance.ScoopItemCount[2] > 0)
             {
                 ScoopKind = 2;
-                // Stores the held count from ScoopItemCount in the remaining-time field.
+                // ScoopItemCount holds the remaining time in seconds.
                 ScoopRemainingTime = SingletonMonoBehaviour<GameController>.Instance.ScoopItemCount[2];
             }
             else if (SingletonMonoBehaviour<GameController>.Instance.ScoopItemCount[0] > 0)
@@ -746,10 +745,9 @@ public class GameData : SingletonMonoBehaviour<GameData>
         {
             if (PlayerPrefs.HasKey("ItemData:RemainingTime"))
             {
-                string value1 = PlayerPrefs.GetString("ItemData:RemainingTime");
                 // Reads the seconds string back as a float, so fractions finer than float
                 // precision are lost.
-                DekoRemainingTime = TimeSpan.FromSeconds(float.Parse(value1));
+                DekoRemainingTime = TimeSpan.FromSeconds(float.Parse(PlayerPrefs.GetString("ItemData:RemainingTime")));
             }
             else
             {
@@ -856,10 +854,10 @@ public class GameData : SingletonMonoBehaviour<GameData>
             Init();
 
             // ガラス玉：状態を保存する
-            GameObject obj1 = GameObject.Find("GlassBall");
-            if (obj1)
+            GameObject ballObj = GameObject.Find("GlassBall");
+            if (ballObj)
             {
-                GlassBall ball = obj1.GetComponent<GlassBall>();
+                GlassBall ball = ballObj.GetComponent<GlassBall>();
                 if (ball)
                 {
                     this.GlassBallData.mode = ball.mode;
@@ -871,15 +869,15 @@ public class GameData : SingletonMonoBehaviour<GameData>
 
 
             // 掘オブジェクト：ムーブ中のみ保存する（掘出中は発掘神社内なので表示できない）
-            GameObject [] obj = GameObject.FindGameObjectsWithTag("ExcavationItem");
-            if (obj != null )
+            GameObject [] objs = GameObject.FindGameObjectsWithTag("ExcavationItem");
+            if (objs != null )
             {
                 int objNo = 0;
-                foreach(GameObject obj2 in obj)
+                foreach(GameObject obj in objs)
                 { 
-                    if (obj2)
+                    if (obj)
                     {
-                        ExcavationObj exobj = obj2.GetComponent<ExcavationObj>();
+                        ExcavationObj exobj = obj.GetComponent<ExcavationObj>();
                         if (exobj == null) continue;
                         // Bonus items, objects picked up or further along, and objects whose start
                         // position is still zero are skipped, so they are not restored.
@@ -1108,8 +1106,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
 
         public bool Load()
         {
-            bool ret = true;
-            ret = Whole.Load();
+            bool ret = Whole.Load();
             // When Whole fails, for example on a version mismatch, the other sections are not
             // loaded and keep their current values.
             if (!ret) return false;  // ホワイトはほかの道具さへ書き込むので全体に影響する内容
