@@ -10,23 +10,22 @@ public class Effect_Once : MonoBehaviour {
 		if (HollDir) {
 			//方向調整
 			GameObject holl = GameObject.Find ("SandHoll");
-			Vector3 holl_v = holl.transform.localPosition;
 			float angle = 0;
-			var from = holl_v;
+			var from = holl.transform.localPosition;
 			var to = transform.position;
 			var forward = transform.up;
 			var dir = to - from;
-			float cross = Vector3.Dot (forward, dir);
+			float dot = Vector3.Dot (forward, dir);
 			// Only x and y are used in the lengths, so the angle is taken in the 2D plane; both
 			// lengths must be nonzero.
-			float s = Mathf.Acos(cross / (Mathf.Sqrt(forward.x * forward.x + forward.y * forward.y) * Mathf.Sqrt(dir.x * dir.x + dir.y * dir.y))); //2ベクトル間の角度逆余弦を求めます
+			float rad = Mathf.Acos(dot / (Mathf.Sqrt(forward.x * forward.x + forward.y * forward.y) * Mathf.Sqrt(dir.x * dir.x + dir.y * dir.y))); //2ベクトル間の角度逆余弦を求めます
 			// Sign of the 2D cross product picks the turn direction, since Acos alone gives only
 			// 0..180 degrees.
 			if( forward.x * dir.y -  forward.y * dir.x < 0) {
 				//0未満なら反時計回りに見た角度１
-				s = -s;
+				rad = -rad;
 			}
-			angle = (s * 180.0f / Mathf.PI); //ラジアンを度に直します
+			angle = (rad * 180.0f / Mathf.PI); //ラジアンを度に直します
 			transform.eulerAngles += new Vector3 (0, 0, angle);
 		}
 		if (RndScale) {

@@ -65,13 +65,13 @@ public class ExcavationObj : MonoBehaviour {
 	private Timegage_Drop timegageDrop;
 
 	void Awake() {
-		GameObject[] bparent = 
+		GameObject[] collisionObjs = 
 			GameObject.FindGameObjectsWithTag("ExacationCollision");
 
-		foreach( GameObject ofpb in bparent ) {
-			if( ofpb != null ) {
-				if( ofpb.transform.parent == this.transform ) {
-					ofpb.SetActive(false);
+		foreach( GameObject collisionObj in collisionObjs ) {
+			if( collisionObj != null ) {
+				if( collisionObj.transform.parent == this.transform ) {
+					collisionObj.SetActive(false);
 				}
 			}
 		}
@@ -185,7 +185,7 @@ public class ExcavationObj : MonoBehaviour {
 						eColl.SetActive(true);
 						
 						// Kind 52 never gets the arrival effect.
-						if( ExcavationKind != 52)
+						if( ExcavationKind != ExcavationData.BONUSSCOOP_ID)
 						{
 							ArrivalsEffectObj = Instantiate( ArrivalsEffect );
 							if( ArrivalsEffectObj ) {
@@ -220,7 +220,7 @@ public class ExcavationObj : MonoBehaviour {
 							GameObject eColl = gameObject.transform.FindChild( excavationColl ).gameObject;
 							eColl.SetActive(true);
 
-							if( ExcavationKind != 52) {
+							if( ExcavationKind != ExcavationData.BONUSSCOOP_ID) {
 								ArrivalsEffectObj = Instantiate( ArrivalsEffect );
 								if( ArrivalsEffectObj ) {
 									ExcavationObjArrivalsEffect effObj = ArrivalsEffectObj.GetComponent<ExcavationObjArrivalsEffect>();
@@ -270,7 +270,7 @@ public class ExcavationObj : MonoBehaviour {
 								GameObject eColl = gameObject.transform.FindChild( excavationColl ).gameObject;
 								eColl.SetActive(true);
 								
-								if( ExcavationKind != 52 ) {
+								if( ExcavationKind != ExcavationData.BONUSSCOOP_ID ) {
 									ArrivalsEffectObj = Instantiate( ArrivalsEffect );
 									if( ArrivalsEffectObj ) {
 										ExcavationObjArrivalsEffect effObj = ArrivalsEffectObj.GetComponent<ExcavationObjArrivalsEffect>();
@@ -304,8 +304,8 @@ public class ExcavationObj : MonoBehaviour {
 						Vector3 sPos = obj.transform.localPosition;
 						transform.localPosition += MoveVec * (MoveSpeed * Time.deltaTime);
 
-						// Items get totalrad 0, so this fires only when the item is almost exactly
-						// on the pit's position; the angle test below is the usual stop.
+						// Items get totalrad 0, so this never fires; the angle test below stops
+						// the item.
 						if( dist < totalrad ) {
 							transform.localPosition = Quaternion.Euler( 0.0f , 0.0f , startAng) * new Vector3( totalrad , 0.0F , 0.0f );
 							transform.localPosition += sPos;
@@ -358,7 +358,7 @@ public class ExcavationObj : MonoBehaviour {
 				// Covers arrivals reached without an effect, such as restored ones, so each
 				// stopped find shows one.
 				if( ArrivalsEffectObj == null ) {
-					if( ExcavationKind != 52) {
+					if( ExcavationKind != ExcavationData.BONUSSCOOP_ID) {
 						ArrivalsEffectObj = Instantiate( ArrivalsEffect );
 						if( ArrivalsEffectObj ) {
 							ExcavationObjArrivalsEffect effObj = ArrivalsEffectObj.GetComponent<ExcavationObjArrivalsEffect>();
@@ -385,7 +385,7 @@ public class ExcavationObj : MonoBehaviour {
 						// ここですわ、ここですわ！
 						int layerMask = 1 << LayerMask.NameToLayer("ExcavationTouch");
 						Vector3 CameraPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-						Collider2D col = Physics2D.OverlapPoint((Vector2)CameraPos, layerMask);
+						Collider2D col = Physics2D.OverlapPoint(CameraPos, layerMask);
 						if (col)
 						{
 							GameObject touch = col.transform.gameObject;
@@ -422,12 +422,11 @@ public class ExcavationObj : MonoBehaviour {
 									GameObject.Find("Dialogs").GetComponent<DialogController>();
 								if (dlg != null)
 								{
-									bool bf = dlg.SetActiveDialog("main",
-										"ExcavationDialog", DialogController.DIALOGSTATE.STATE_EXCAVATION);
 									// The pause, collection add and removal happen only if the
 									// dialog really opened; otherwise the object stays picked and
 									// fades out.
-									if (bf)
+									if (dlg.SetActiveDialog("main",
+										"ExcavationDialog", DialogController.DIALOGSTATE.STATE_EXCAVATION))
 									{
 										gc.SetGamePause(true);
 
@@ -608,7 +607,7 @@ public class ExcavationObj : MonoBehaviour {
 
 	// アイテムをタッチしてるなら、とりあえず確定だよね？
 	bool IsItemTouch() {
-		bool next = false;
+		bool touched = false;
 		bool bOut = false;
 
 		ExcavationData ed = SingletonMonoBehaviour<ExcavationData>.Instance;
@@ -633,16 +632,16 @@ public class ExcavationObj : MonoBehaviour {
 			if (CameraPos.y <= 2.9f && CameraPos.y >= -2.9f)
 			{
 
-				Collider2D col = Physics2D.OverlapPoint((Vector2)CameraPos, layerMask);
+				Collider2D col = Physics2D.OverlapPoint(CameraPos, layerMask);
 				if (col)
 				{
 					GameObject touch = col.transform.gameObject;
 
-					string excavationColl = ed.GetIHollCollision(ExcavationKind);
-					GameObject eColl = gameObject.transform.FindChild(excavationColl).gameObject;
-					if (touch == eColl)
+					string iholl = ed.GetIHollCollision(ExcavationKind);
+					GameObject ihollObj = gameObject.transform.FindChild(iholl).gameObject;
+					if (touch == ihollObj)
 					{
-						next = true;
+						touched = true;
 						// WasTouch stays set for good and blocks a second bonus during the fade.
 						WasTouch = true;
 					}
@@ -650,7 +649,7 @@ public class ExcavationObj : MonoBehaviour {
 			}
 		}
 		
-		return next;
+		return touched;
 	}
 
 	// 沼より発掘物の方が大きいことを
@@ -668,7 +667,7 @@ public class ExcavationObj : MonoBehaviour {
 		}
 
 		ExecData ec = SingletonMonoBehaviour<ExecData>.Instance;
-		// Elapsed time goes through ChokeTimeRateConv so game-speed modifiers change arrival pace;
+		// Elapsed time goes through ChokeTimeRateConv so a choked hole changes arrival pace;
 		// the result is clamped so progress never passes the total.
 		ArrivalTimeProgress += ec.ChokeTimeRateConv(seconds);
 		if( ArrivalTimeProgress > ArrivalTimeTotal ) {
@@ -686,14 +685,14 @@ public class ExcavationObj : MonoBehaviour {
 		
 		mode = ITEMMODE_STOP;
 		ExcavationData ed = SingletonMonoBehaviour<ExcavationData>.Instance;
-		string excavationColl = ed.GetIHollCollision( ExcavationKind );
-		GameObject eColl = gameObject.transform.FindChild( excavationColl ).gameObject;
-		eColl.SetActive( false );
-		string iholl = ed.GetExcavationCollision( ExcavationKind );
+		string iholl = ed.GetIHollCollision( ExcavationKind );
 		GameObject ihollObj = gameObject.transform.FindChild( iholl ).gameObject;
-		ihollObj.SetActive(true);
+		ihollObj.SetActive( false );
+		string excavationColl = ed.GetExcavationCollision( ExcavationKind );
+		GameObject eColl = gameObject.transform.FindChild( excavationColl ).gameObject;
+		eColl.SetActive(true);
 
-		if( ExcavationKind != 52 ) {
+		if( ExcavationKind != ExcavationData.BONUSSCOOP_ID ) {
 			ArrivalsEffectObj = Instantiate( ArrivalsEffect );
 			if( ArrivalsEffectObj ) {
 				ExcavationObjArrivalsEffect effObj = ArrivalsEffectObj.GetComponent<ExcavationObjArrivalsEffect>();
@@ -729,7 +728,7 @@ public class ExcavationObj : MonoBehaviour {
 		GameObject eColl = gameObject.transform.FindChild( excavationColl ).gameObject;
 		eColl.SetActive(true);
 		
-		if( ArrivalsEffect && ExcavationKind != 52 ) {
+		if( ArrivalsEffect && ExcavationKind != ExcavationData.BONUSSCOOP_ID ) {
 			ArrivalsEffectObj = Instantiate( ArrivalsEffect );
 			if( ArrivalsEffectObj ) {
 				ExcavationObjArrivalsEffect effObj = ArrivalsEffectObj.GetComponent<ExcavationObjArrivalsEffect>();

@@ -16,7 +16,7 @@ public class ExcavationObjArrivalsEffect : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// The effect lives only as long as the object it follows and removes itself once that is
+		// The effect lives only as long as its parent object and removes itself once that is
 		// destroyed.
 		if( parentObj == null) {
 			Destroy( gameObject );

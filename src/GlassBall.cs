@@ -116,9 +116,9 @@ public class GlassBall : SingletonMonoBehaviour<GlassBall> {
                 }
 
                 if (mousePos.y <= maxY && mousePos.y >= minY) {
-                    Collider2D col2 = Physics2D.OverlapPoint(mousePos, layerMask);
-                    if (col2) {
-                        GameObject obj = col2.transform.gameObject;
+                    Collider2D col = Physics2D.OverlapPoint(mousePos, layerMask);
+                    if (col) {
+                        GameObject obj = col.transform.gameObject;
                         // The layer mask alone is not enough. Only the object named exactly
                         // GlassBall counts as a tap.
                         if (obj.name == "GlassBall") {
@@ -130,10 +130,10 @@ public class GlassBall : SingletonMonoBehaviour<GlassBall> {
                             mousePos.z = 0f;
                             GameObject Effect = Instantiate(effect_glass_tap, mousePos, Quaternion.identity) as GameObject;
                             if (Effect) {
-                                Effect_Once ey = Effect.GetComponent<Effect_Once>();
-                                if (ey) {
-                                    ey.HollDir = false;
-                                    ey.RndScale = false;
+                                Effect_Once eo = Effect.GetComponent<Effect_Once>();
+                                if (eo) {
+                                    eo.HollDir = false;
+                                    eo.RndScale = false;
                                 }
                             }
                         }
@@ -163,7 +163,7 @@ public class GlassBall : SingletonMonoBehaviour<GlassBall> {
             if (outflame) {
                 // チュートリアル実行判定
                 SetStartPosition();
-                // TutoStage bit 4 marks this tutorial as shown. It fires at most once, and only
+                // TutoStage flag 4 marks this tutorial as shown. It fires at most once, and only
                 // when no dialog is open.
                 if ((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & 4) == 0 &&
                     SingletonMonoBehaviour<DialogController>.Instance.State == DialogController.DIALOGSTATE.STATE_NON) {

@@ -8,7 +8,7 @@ public class SandHoll : MonoBehaviour {
     private GameObject effect_holl;
     private float effTime;
     /// <summary>
-    /// Intervals are 1 to 2.5 seconds, about 2 on average.
+    /// Intervals are 1 to 2.5 seconds, 1.75 on average.
     /// </summary>
     private static float EffectTime_Min = 1.0f;     // 約2秒ごとにエフェクトを出す
     private static float EffectTime_Max = 2.5f;
