@@ -283,9 +283,7 @@ public class CMController : SingletonMonoBehaviour<CMController>
         Debug.Log( "imobileSdkAdsSpotDidClose:" + value );
 
         // The notice text only needs to contain the wall spot ID; a substring match is enough.
-        int id = value.IndexOf( spotid_fullscreen_wall );
-
-        if ( id >= 0 ) 
+        if ( value.IndexOf( spotid_fullscreen_wall ) >= 0 ) 
         {
             fullscreen_wall = false;
         }

@@ -160,9 +160,9 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 					}
 				}
 				if (FadeTimeList [ExecFadeptn].name_dst == "NameChange") {
-					NameChangeDialog obj = GameObject.Find ("NameChange").GetComponent<NameChangeDialog> ();
-					if (obj) {
-						obj.Init ();
+					NameChangeDialog nameChange = GameObject.Find ("NameChange").GetComponent<NameChangeDialog> ();
+					if (nameChange) {
+						nameChange.Init ();
 					}
 				}
 
@@ -261,7 +261,6 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 
 	//画面Open
 	public bool SetActiveDialog(string srcName,string dstName,DIALOGSTATE mode){
-		int i = 0;
 		if (Dialogs != null) {
 			foreach (GameObject go in Dialogs) {
 				if (go == null) {
@@ -303,9 +302,9 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 								}
 							}
 							if (dstName == "NameChange") {
-								NameChangeDialog obj = GameObject.Find ("NameChange").GetComponent<NameChangeDialog> ();
-								if (obj) {
-									obj.Init ();
+								NameChangeDialog nameChange = GameObject.Find ("NameChange").GetComponent<NameChangeDialog> ();
+								if (nameChange) {
+									nameChange.Init ();
 								}
 							}
 
@@ -328,7 +327,6 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 					}
 
 				}
-				i++;
 			}
 		}
 		return false;
@@ -336,7 +334,6 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 
 	//画面Inactive
 	public void SetInactiveDialog(string srcName,string dstName, DIALOGSTATE nextMode){
-		int i = 0;
 		if (Dialogs != null) {
 			foreach (GameObject go in Dialogs) {
 				if (go == null) {
@@ -394,7 +391,6 @@ public class DialogController : SingletonMonoBehaviour<DialogController> {
 					// Only the first dialog with the source name is closed.
 					break;
 				}
-				i++;
 			}
 		}
 	}

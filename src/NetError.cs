@@ -29,8 +29,8 @@ public class NetError : MonoBehaviour
 					// Canvasを非表示にする
 					GameObject Parent = GameObject.Find("NetError");
 					if(Parent) {
-						// FindChild throws a NullReferenceException when no child named Canvas
-						// exists.
+						// FindChild(...).gameObject throws a NullReferenceException when no child
+						// named Canvas exists.
 						GameObject Child = Parent.transform.FindChild("Canvas").gameObject;
 						if(Child) {
 							Child.SetActive(false);

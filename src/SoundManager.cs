@@ -240,13 +240,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		}
 
 		// 重ねて再生しても 再生音が小さくなるだけ
-		float volume2 = Mathf.Clamp01( 1f * volume );
-
 		// PlayOneShot layers sounds on the one source instead of cutting off the sound already
 		// playing.
 		play_se.PlayOneShot(
 			snd_data,
-			volume2
+			Mathf.Clamp01( 1f * volume )
 		);
 	}
 
@@ -309,7 +307,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		}
 
 		// Jumps to zero first so the fade starts from silence; with time_sec 0 the second call
-		// sets the full volume straight away.
+		// sets the given volume straight away.
 		play_se_loop_vol.MoveTo( 0f, 0f );
 		play_se_loop_vol.MoveTo( volume, time_sec );
 		play_se_loop.volume = Mathf.Clamp01( play_se_loop_vol.GetNowValue() * 1f );

@@ -10,7 +10,7 @@ public class SplashControl : SingletonMonoBehaviour<SplashControl> {
 	private float splashSkipWait = 1f;
 
 	private ScreenWipe wipe;
-	private bool flag;
+	private bool wipeOpened;
 	private bool splashSkip;
 
 	void Awake () {
@@ -78,7 +78,7 @@ public class SplashControl : SingletonMonoBehaviour<SplashControl> {
 			wipe.Open(0f);
 			wipe.Show();
 			wipe.Close(0f);
-			flag = false;
+			wipeOpened = false;
 
 			splashSkip = false;
 		}
@@ -137,10 +137,10 @@ public class SplashControl : SingletonMonoBehaviour<SplashControl> {
 		waitTime = 0f;
 
 		// First pass starts the wipe opening; later passes, once it stops moving, load the title.
-		if(flag==false)
+		if(wipeOpened==false)
 		{
 			wipe.Open(fadeout_speed);
-			flag = true;
+			wipeOpened = true;
 		}
 		else
 		{

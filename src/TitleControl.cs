@@ -8,7 +8,7 @@ public class TitleControl : SingletonMonoBehaviour<TitleControl> {
 	bool NetError = false;
 	ScreenWipe wipe;
 	bool touch;
-	GameObject Ttap2StartImage = null;
+	GameObject tap2StartImage = null;
 	float chgTime;
 	int spPtn;
 	bool NameChangeFlag = false;
@@ -62,7 +62,7 @@ public class TitleControl : SingletonMonoBehaviour<TitleControl> {
 		wipe.Show();
 		wipe.Close( fadein_speed, null );
 
-		Ttap2StartImage = GameObject.Find ("StartButtonImage");
+		tap2StartImage = GameObject.Find ("StartButtonImage");
 		spPtn = 0;
 		chgTime = IMAGE_CHANGE_TIME;
 
@@ -77,10 +77,10 @@ public class TitleControl : SingletonMonoBehaviour<TitleControl> {
 
 	// Update is called once per frame
 	void Update () {
-		if (Ttap2StartImage) {
+		if (tap2StartImage) {
 			chgTime -= 1.0f * Time.deltaTime;
 			if (chgTime <= 0.0f) {
-				Image image = Ttap2StartImage.GetComponent<Image>();
+				Image image = tap2StartImage.GetComponent<Image>();
 				if (image) {
 					image.sprite = sp[spPtn];
 					spPtn++;
@@ -114,9 +114,9 @@ public class TitleControl : SingletonMonoBehaviour<TitleControl> {
 		//-----------------
 
 		if (touch == false) {
-			GameObject obj = GameObject.Find ("StartButton");
-			if (obj) {
-				TitleButton button = obj.GetComponent<TitleButton> ();
+			GameObject startButtonObj = GameObject.Find ("StartButton");
+			if (startButtonObj) {
+				TitleButton button = startButtonObj.GetComponent<TitleButton> ();
 				if (button && button.touch) {
 					if (Application.internetReachability == NetworkReachability.NotReachable) {
 						NetError = true;
