@@ -100,16 +100,16 @@ public class BuyScoopButton : MonoBehaviour {
 	/// price switches to the greyed sprite.
 	/// </summary>
 	public void ChgBtnGrp(){
-		bool flag=true;
+		bool canBuy=true;
 		if(param.price>SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.GetNowCurrency()){
-			flag=false;
+			canBuy=false;
 		}
 
 
 		Button btn=GetComponent<Button>();
 		SpriteState btnsp=new SpriteState();
 		Image image=GetComponent<Image>();
-		if(flag){
+		if(canBuy){
 			btnsp.highlightedSprite=btnGrpList[0];
 			btnsp.pressedSprite=btnGrpList[1];
 			btnsp.disabledSprite=null;
@@ -125,7 +125,7 @@ public class BuyScoopButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clearing the flag here makes the next enable rebuild the labels and recheck affordability.
+	/// Setting the flag here makes the next enable rebuild the labels and recheck affordability.
 	/// </summary>
 	void OnDisable () {
 		InitFlag=true;

@@ -17,7 +17,7 @@ public class CreditPlate : SingletonMonoBehaviour<CreditPlate>
 	/// </summary>
 	void Awake()
 	{
-        // Placeholder that stays on display until Start reads the real credit.
+        // Placeholder value until Start reads the real credit.
         dspCredit = 88888888;
 	}
 

@@ -22,8 +22,7 @@ public class EscapeButton : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Saved option is the source of truth each frame; 1 means hidden, any other value shown.
-		int idx = SingletonMonoBehaviour<GameData>.Instance.save_data.Option.TopMenuHide;
-		if(idx == 1){
+		if(SingletonMonoBehaviour<GameData>.Instance.save_data.Option.TopMenuHide == 1){
 			menyu_hide = true;
 		}else{
 			menyu_hide = false;

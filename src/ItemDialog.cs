@@ -108,8 +108,8 @@ public class ItemDialog : MonoBehaviour
 	/// </summary>
 	public void UpdateCredit()
 	{
-		GameObject[] tag = GameObject.FindGameObjectsWithTag( "ItemBuyButton" );
-		foreach( GameObject obj in tag ){
+		GameObject[] buttons = GameObject.FindGameObjectsWithTag( "ItemBuyButton" );
+		foreach( GameObject obj in buttons ){
 			BuyScoopButton btn = obj.GetComponent<BuyScoopButton>();
 			if (btn){
 				btn.ChgBtnGrp();

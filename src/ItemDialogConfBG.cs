@@ -8,7 +8,7 @@ using UnityEngine.UI;
 //==============================================================================
 public class ItemDialogConfBG : MonoBehaviour {
 	/// <summary>
-	/// The dialog that opens this one sets Price and ItemKind before it shows it. Until then
+	/// The dialog that opens this one sets Price and ItemKind when it shows it. Until then
 	/// ItemKind is -1, which matches no case below.
 	/// </summary>
 	int	Price;
@@ -77,8 +77,8 @@ public class ItemDialogConfBG : MonoBehaviour {
 			}
 
 			// ボタンのグレーアウト更新
-			GameObject[] tag = GameObject.FindGameObjectsWithTag( "ItemBuyButton" );
-			foreach( GameObject obj in tag ){
+			GameObject[] buttons = GameObject.FindGameObjectsWithTag( "ItemBuyButton" );
+			foreach( GameObject obj in buttons ){
 				BuyScoopButton btn = obj.GetComponent<BuyScoopButton>();
 				if (btn){
 					btn.ChgBtnGrp();
@@ -117,9 +117,9 @@ public class ItemDialogConfBG : MonoBehaviour {
 			// 発掘時間短縮
 			case 3:
 					{
-						GameObject[] excavation_tag = GameObject.FindGameObjectsWithTag("ExcavationItem");
-						if( excavation_tag != null ){
-							foreach( GameObject obj in excavation_tag ) {
+						GameObject[] excavations = GameObject.FindGameObjectsWithTag("ExcavationItem");
+						if( excavations != null ){
+							foreach( GameObject obj in excavations ) {
 								if (obj){
 									ExcavationObj excavation = obj.GetComponent<ExcavationObj>();
 									// Bonus scoop digs are left out; every other dig's
@@ -167,7 +167,7 @@ public class ItemDialogConfBG : MonoBehaviour {
 	//--------------------------------------------------------------------------
 	public void SetName( string name )
 	{
-		GameObject go = (GameObject)transform.FindChild("ConfName").gameObject;
+		GameObject go = transform.FindChild("ConfName").gameObject;
 		if (go)
 		{
 			Text text = go.GetComponent<Text>();
@@ -181,7 +181,7 @@ public class ItemDialogConfBG : MonoBehaviour {
 	//--------------------------------------------------------------------------
 	public void SetExp( string exp )
 	{
-		GameObject go = (GameObject)transform.FindChild("ConfExp").gameObject;
+		GameObject go = transform.FindChild("ConfExp").gameObject;
 		if (go)
 		{
 			Text text = go.GetComponent<Text>();

@@ -24,7 +24,7 @@ public class LowDialog : MonoBehaviour {
 			ButtonCheck btn = button.GetComponent<ButtonCheck>();
 			if ( btn && btn.push)
 			{
-				GameObject go = (GameObject)GameObject.Find("Dialogs");
+				GameObject go = GameObject.Find("Dialogs");
 				if (go == null)
 				{
 					return;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Bottom Main button. It closes whichever dialog is open and returns to the main screen.
+/// Bottom Main button. It closes the open Item or Other-group dialog and returns to the main screen.
 /// </summary>
 public class MenuBottomMain : MonoBehaviour {
 	

@@ -17,7 +17,7 @@ public class RewardDialog : MonoBehaviour {
 		if( obj ){
 			ButtonCheck btn = obj.GetComponent<ButtonCheck>();
 			if ( btn && btn.push ) {
-				GameObject go = (GameObject)GameObject.Find("Dialogs");
+				GameObject go = GameObject.Find("Dialogs");
 				if (go == null)
 				{
 					return;
