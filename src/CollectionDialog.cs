@@ -33,18 +33,18 @@ public class CollectionDialog : MonoBehaviour {
 			// Active indices are packed to the front, so grid position differs from item number,
 			// e.g. active 0, 4, 7 land in slots 0, 1, 2.
 			int[] ItemNoList = new int[CLOLLECTION_MAX];
-			int num = 0;
+			int activeNum = 0;
 			for (int i = 0; i < CLOLLECTION_MAX; i++) {
 				if (exc.GetIsActive (i)) {
-					ItemNoList [num] = i;
-					num++;
+					ItemNoList [activeNum] = i;
+					activeNum++;
 				}
 			}
 			int kind = 0;
 			// Row count rounds up: 7 items give 7/3 = 2 rows plus one for the remainder, so 3 rows
 			// with the last two cells hidden.
-			int maxline = num / LineItemMax;
-			int mod = num % LineItemMax;
+			int maxline = activeNum / LineItemMax;
+			int mod = activeNum % LineItemMax;
 			if (mod > 0) {
 				maxline++;
 			}
@@ -52,10 +52,10 @@ public class CollectionDialog : MonoBehaviour {
 			string[] Image ={ "LeftImage", "CenterImage", "RightImage" };
 			int itemNo = 0;
 			for (int i = 0; i < maxline; i++) {
-				GameObject newObj = (GameObject)Instantiate (obj);
+				GameObject newObj = Instantiate (obj);
 				for (int j = 0; j < LineItemMax; j++) {
 					//空の時は非表示
-					if (kind >= num) {
+					if (kind >= activeNum) {
 						GameObject child=newObj.transform.FindChild (ImageBase [j]).gameObject;
 						child.SetActive (false);
 						continue;

@@ -26,10 +26,9 @@ public class CollectionIconButton : MonoBehaviour {
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySe_OneShot(SoundManager.SE.OpenDialog, 1.0f);
 		DialogController dialog_controller=GameObject.Find ("Dialogs").GetComponent<DialogController> ();
 		if (dialog_controller != null) {
-			bool flag=dialog_controller.SetActiveDialog("Collection", "ExcavationDialog",DialogController.DIALOGSTATE.STATE_COLLECTION_EXCAVATION);
 			// The details are filled only when the controller found the target dialog, since
 			// ExcavationDialog is looked up by name and must already exist.
-			if(flag){
+			if(dialog_controller.SetActiveDialog("Collection", "ExcavationDialog",DialogController.DIALOGSTATE.STATE_COLLECTION_EXCAVATION)){
 				ExacationDialog para=GameObject.Find ("ExcavationDialog").GetComponent<ExacationDialog> ();
 				para.SetItemParam (IconOffset);
 			}

@@ -16,7 +16,7 @@ public class CollectionNumPlate : MonoBehaviour {
 
 		Text txt=GetComponent<Text>();
 		if (txt) {
-			// Shows found kinds against the implemented total, e.g. "12/100"; recomputed every
+			// Shows found kinds against the implemented total, e.g. "12/50"; recomputed every
 			// frame.
 			txt.text = kindNum.ToString() + "/" + SingletonMonoBehaviour<GameData>.Instance.COLLECTION_IMPLEMENTATION_MAX.ToString();
 		}

@@ -54,7 +54,7 @@ public class ExacationDialog : MonoBehaviour {
 			waitTime -= 1.0f * Time.deltaTime;
 			if (waitTime <= 0.0f) {
 				effect_disp = true;
-				NewEffect_Entity=(GameObject)Instantiate(NewEffect);
+				NewEffect_Entity=Instantiate(NewEffect);
 			}
 
 		}
@@ -97,9 +97,9 @@ public class ExacationDialog : MonoBehaviour {
 		}
 
 		//遺物のイメージ割り当て
-		GameObject iamgeTex = GameObject.Find ("ObjImage");
-		if (iamgeTex) {
-			Image Disp = iamgeTex.GetComponent<Image> ();
+		GameObject objImage = GameObject.Find ("ObjImage");
+		if (objImage) {
+			Image Disp = objImage.GetComponent<Image> ();
 			if (Disp) {
 				Disp.sprite = Resources.Load("RellicCollection/" + exc.GetImageName(itemNo), typeof(Sprite))  as Sprite;
 			}

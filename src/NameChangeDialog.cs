@@ -41,7 +41,7 @@ public class NameChangeDialog : MonoBehaviour {
 				wipe.Open( 1.0f );
 				SingletonMonoBehaviour<TitleControl>.Instance.NameChangeEnd = true;
 			}else{
-				GameObject go = (GameObject)GameObject.Find("Dialogs");
+				GameObject go = GameObject.Find("Dialogs");
 				if (go == null)
 				{
 					return;
@@ -92,7 +92,7 @@ public class NameChangeDialog : MonoBehaviour {
 		// The field starts with the saved name, so the input counts as valid until the player
 		// clears it.
 		sunamachiName = SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.SunamachiName;
-		GameObject go = (GameObject)GameObject.Find("NameChangeInputField");
+		GameObject go = GameObject.Find("NameChangeInputField");
 		if (go)
 		{
 			InputField input = go.GetComponent<InputField>();

@@ -25,13 +25,13 @@ public class NameChangeInput : MonoBehaviour {
 	public void EndEdit()
 	{
 		// This goes through the scene by name, so the field and the dialog must keep those names.
-		GameObject go = (GameObject)GameObject.Find("NameChangeInputField");
+		GameObject go = GameObject.Find("NameChangeInputField");
 		if( go ){
 			InputField input = go.GetComponent<InputField>();
 			if( input ){
-				GameObject cng = (GameObject)GameObject.Find("NameChange");
+				GameObject cng = GameObject.Find("NameChange");
 				if( cng ){
-					NameChangeDialog chg = (NameChangeDialog)cng.GetComponent<NameChangeDialog>();
+					NameChangeDialog chg = cng.GetComponent<NameChangeDialog>();
 					if( chg ){
 						chg.SetSunamachiName( input.text );
 					}

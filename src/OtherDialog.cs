@@ -19,7 +19,7 @@ public class OtherDialog : MonoBehaviour {
 	};
 
 	/// <summary>
-	/// This must equal the length of BtnObjNameList, or Find gets an index out of range.
+	/// This must equal the length of BtnObjNameList; a larger value indexes past its end.
 	/// </summary>
 	private static int BtnObjNameListMax = 6;
 
@@ -60,7 +60,7 @@ public class OtherDialog : MonoBehaviour {
 		}
 
 		if( idx >= 0 ){
-			GameObject go = (GameObject)GameObject.Find("Dialogs");
+			GameObject go = GameObject.Find("Dialogs");
 			if (go == null)
 			{
 				return;
@@ -96,9 +96,8 @@ public class OtherDialog : MonoBehaviour {
 						break;
 
 			case 2:		// ストア評価
-						string text = "https://play.google.com/store/apps/details?id=com.example.sandtown&hl=ja";
 						// This opens the store page outside the game; no dialog state changes.
-						Application.OpenURL(text);
+						Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.sandtown&hl=ja");
 						SingletonMonoBehaviour<SoundManager>.Instance.PlaySe_OneShot(SoundManager.SE.Decide, 1.0f);
 						break;
 

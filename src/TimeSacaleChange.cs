@@ -67,14 +67,14 @@ public class TimeSacaleChange : MonoBehaviour {
 		{
 			Button thisBtn = GetComponent<Button>();
 
-			var myButtonColor = new SpriteState ();
+			var myButtonSprites = new SpriteState ();
 			var myImage = GetComponent<Image>();
 
-			myButtonColor.highlightedSprite = sp_pl[2];
-			myButtonColor.pressedSprite     = sp_pl[2];
-			myButtonColor.disabledSprite    = sp_pl[2];
+			myButtonSprites.highlightedSprite = sp_pl[2];
+			myButtonSprites.pressedSprite     = sp_pl[2];
+			myButtonSprites.disabledSprite    = sp_pl[2];
 
-			thisBtn.spriteState = myButtonColor;
+			thisBtn.spriteState = myButtonSprites;
 			myImage.sprite = sp_pl[2];
 
 		}
@@ -84,14 +84,14 @@ public class TimeSacaleChange : MonoBehaviour {
 		{
 			Button miBtn = miObj.GetComponent<Button>();
 
-			var myButtonColor2 = new SpriteState ();
+			var myButtonSprites2 = new SpriteState ();
 			var myImage2 = miObj.GetComponent<Image>();
 
-			myButtonColor2.highlightedSprite = sp_mi[0];
-			myButtonColor2.pressedSprite     = sp_mi[1];
-			myButtonColor2.disabledSprite    = null;
+			myButtonSprites2.highlightedSprite = sp_mi[0];
+			myButtonSprites2.pressedSprite     = sp_mi[1];
+			myButtonSprites2.disabledSprite    = null;
 
-			miBtn.spriteState = myButtonColor2;
+			miBtn.spriteState = myButtonSprites2;
 			myImage2.sprite = sp_mi[0];
 		}
 
@@ -119,14 +119,14 @@ public class TimeSacaleChange : MonoBehaviour {
 		{
 			Button thisBtn = GetComponent<Button>();
 
-			var myButtonColor = new SpriteState ();
+			var myButtonSprites = new SpriteState ();
 			var myImage = GetComponent<Image>();
 
-			myButtonColor.highlightedSprite = sp_mi[2];
-			myButtonColor.pressedSprite     = sp_mi[2];
-			myButtonColor.disabledSprite    = sp_mi[2];
+			myButtonSprites.highlightedSprite = sp_mi[2];
+			myButtonSprites.pressedSprite     = sp_mi[2];
+			myButtonSprites.disabledSprite    = sp_mi[2];
 
-			thisBtn.spriteState = myButtonColor;
+			thisBtn.spriteState = myButtonSprites;
 			myImage.sprite = sp_mi[2];
 		}
 		
@@ -134,14 +134,14 @@ public class TimeSacaleChange : MonoBehaviour {
 		{
 			Button plBtn = plObj.GetComponent<Button>();
 
-			var myButtonColor2 = new SpriteState ();
+			var myButtonSprites2 = new SpriteState ();
 			var myImage2 = plObj.GetComponent<Image>();
 
-			myButtonColor2.highlightedSprite = sp_pl[0];
-			myButtonColor2.pressedSprite     = sp_pl[1];
-			myButtonColor2.disabledSprite    = null;
+			myButtonSprites2.highlightedSprite = sp_pl[0];
+			myButtonSprites2.pressedSprite     = sp_pl[1];
+			myButtonSprites2.disabledSprite    = null;
 
-			plBtn.spriteState = myButtonColor2;
+			plBtn.spriteState = myButtonSprites2;
 			myImage2.sprite = sp_pl[0];
 		}
 
@@ -159,54 +159,54 @@ public class TimeSacaleChange : MonoBehaviour {
 		{
 			Button thisBtn = GetComponent<Button>();
 
-			var myButtonColor = new SpriteState ();
+			var myButtonSprites = new SpriteState ();
 			var myImage = GetComponent<Image>();
 
-			myButtonColor.highlightedSprite = sp_pl[2];
-			myButtonColor.pressedSprite     = sp_pl[2];
-			myButtonColor.disabledSprite    = sp_pl[2];
+			myButtonSprites.highlightedSprite = sp_pl[2];
+			myButtonSprites.pressedSprite     = sp_pl[2];
+			myButtonSprites.disabledSprite    = sp_pl[2];
 
-			thisBtn.spriteState = myButtonColor;
+			thisBtn.spriteState = myButtonSprites;
 			myImage.sprite = sp_pl[2];
 		}
 		else if(stat == GameController.TIMEGAGEKIND.TG_8HR)
 		{
 			Button thisBtn = GetComponent<Button>();
 
-			var myButtonColor = new SpriteState ();
+			var myButtonSprites = new SpriteState ();
 			var myImage = GetComponent<Image>();
 
-			myButtonColor.highlightedSprite = sp_mi[2];
-			myButtonColor.pressedSprite     = sp_mi[2];
-			myButtonColor.disabledSprite    = sp_mi[2];
+			myButtonSprites.highlightedSprite = sp_mi[2];
+			myButtonSprites.pressedSprite     = sp_mi[2];
+			myButtonSprites.disabledSprite    = sp_mi[2];
 
-			thisBtn.spriteState = myButtonColor;
+			thisBtn.spriteState = myButtonSprites;
 			myImage.sprite = sp_mi[2];
 		}
 		else
 		{
 			Button plBtn = plObj.GetComponent<Button>();
 
-			var myButtonColor2 = new SpriteState ();
+			var myButtonSprites2 = new SpriteState ();
 			var myImage2 = plObj.GetComponent<Image>();
 
-			myButtonColor2.highlightedSprite = sp_pl[0];
-			myButtonColor2.pressedSprite     = sp_pl[1];
-			myButtonColor2.disabledSprite    = null;
+			myButtonSprites2.highlightedSprite = sp_pl[0];
+			myButtonSprites2.pressedSprite     = sp_pl[1];
+			myButtonSprites2.disabledSprite    = null;
 
-			plBtn.spriteState = myButtonColor2;
+			plBtn.spriteState = myButtonSprites2;
 			myImage2.sprite = sp_pl[0];
 
 			Button thisBtn = GetComponent<Button>();
 
-			var myButtonColor = new SpriteState ();
+			var myButtonSprites = new SpriteState ();
 			var myImage = GetComponent<Image>();
 
-			myButtonColor.highlightedSprite = sp_mi[0];
-			myButtonColor.pressedSprite     = sp_mi[1];
-			myButtonColor.disabledSprite    = null;
+			myButtonSprites.highlightedSprite = sp_mi[0];
+			myButtonSprites.pressedSprite     = sp_mi[1];
+			myButtonSprites.disabledSprite    = null;
 
-			thisBtn.spriteState = myButtonColor;
+			thisBtn.spriteState = myButtonSprites;
 			myImage.sprite = sp_mi[0];
 		}
 	}

@@ -12,7 +12,7 @@ public class ToggleCheck_LocalNotification : MonoBehaviour {
 	bool actv = false;
 
 	/// <summary>
-	/// Loads the saved local notification choice. The call this makes to Change before Update plays
+	/// Loads the saved local notification choice. Any call this makes to Change before Update plays
 	/// no sound, because actv is still false.
 	/// </summary>
 	void Start()

@@ -120,8 +120,7 @@ public class TutorialDialog : SingletonMonoBehaviour<TutorialDialog>
 						}
 					}
 
-					// Back to -1 so later presses do nothing in this branch until SetTutoNum is
-					// called again.
+					// Back to -1 (none shown) until SetTutoNum is called again.
 					dispTutoNum = -1;
 				} else {
 					for (int i = 0; i < TutorialMax; i++) {
@@ -141,8 +140,8 @@ public class TutorialDialog : SingletonMonoBehaviour<TutorialDialog>
 				int tutNum = 0;
 				// Moves to the page after the one shown, e.g. dispTutoNum 12 shows page 2 and
 				// steps to 3.
-				int num = dispTutoNum - 10;
-				num++;
+				int page = dispTutoNum - 10;
+				page++;
 				tutNum = 0;
 				while (tutNum < TutorialMax) {
 					if (tutoList [tutNum] != null) {
@@ -157,7 +156,7 @@ public class TutorialDialog : SingletonMonoBehaviour<TutorialDialog>
 				// tests.
 				for (tutNum = 0; tutNum < PageInfoMax; tutNum++) {
 					//範囲にはいってる
-					if (num >= pageInfo [tutNum].stPage && num <= pageInfo [tutNum].edPage) {
+					if (page >= pageInfo [tutNum].stPage && page <= pageInfo [tutNum].edPage) {
 						if (((SingletonMonoBehaviour<GameData>.Instance.save_data.Whole.TutoStage & (1 << tutNum)) != 0)
 						    || (tutNum == 0)) {
 							tutFlag = true;
@@ -168,14 +167,14 @@ public class TutorialDialog : SingletonMonoBehaviour<TutorialDialog>
 							if (tutNum + 1 >= PageInfoMax) {
 								break;
 							}
-							num = pageInfo [tutNum + 1].stPage;
+							page = pageInfo [tutNum + 1].stPage;
 						}
 					}
 				}
 				if (tutFlag) {
-					tutoList [num].SetActive (true);
+					tutoList [page].SetActive (true);
 					// Re-encodes the page with the +10 offset to stay in browse mode.
-					dispTutoNum = num + 10;
+					dispTutoNum = page + 10;
 				} else {
 					GameObject DialogsObj = GameObject.Find ("Dialogs");
 					if (DialogsObj == null) {
