@@ -16,14 +16,14 @@ public class ExcavationData : SingletonMonoBehaviour<ExcavationData>
 	}
 
 	/// <summary>
-	/// ボーナススコップ（アイテム）の種類番号。ExcavationObj は 52 を直書きしているので合わせること。
+	/// ボーナススコップ（アイテム）の種類番号。
 	/// </summary>
 	public static int BONUSSCOOP_ID = 52;
 
 	/// <summary>
 	/// レアリティがこれ以上ならレア（スロット1）、未満ならノーマル（スロット0）。GameData の保存と同じ境目。
 	/// </summary>
-	private static int RARE_RARITY = 3;
+	public static int RARE_RARITY = 3;
 
 	// flag(1=実装済み),id,レアリティ(0..7),出現に必要な種類数,到着時間(分)
 	// 行番号と id は一致させること（GetXXX は kind をそのまま添字に使う）。

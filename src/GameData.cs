@@ -897,7 +897,7 @@ public class GameData : SingletonMonoBehaviour<GameData>
                         ExcavationObjData[objNo].MoveVec = exobj.MoveVec;
                         ExcavationObjData[objNo].position = exobj.gameObject.transform.localPosition;
                         // Rarity below 3 saves frame 0, otherwise frame 1.
-                        if (SingletonMonoBehaviour<ExcavationData>.Instance.GetRarity(exobj.ExcavationKind) < 3) { ExcavationObjData[objNo].frame = 0; }
+                        if (SingletonMonoBehaviour<ExcavationData>.Instance.GetRarity(exobj.ExcavationKind) < ExcavationData.RARE_RARITY) { ExcavationObjData[objNo].frame = 0; }
                         else { ExcavationObjData[objNo].frame = 1; }
                         // Counts only saved objects, so skipped ones leave no gaps between slots.
                         objNo++;
